@@ -45,7 +45,7 @@ public class CardManager : MonoBehaviour
 
         if (bStart == false && GameManager.Instance.serverReady)
         {
-            if (GameManager.gameMode == GameManager.GAMEMODE.DEMO || (GameManager.gameMode == GameManager.GAMEMODE.ONLINE && PhotonNetwork.player.IsMasterClient))
+            if (GameManager.gameMode == GameManager.GAMEMODE.OFFLINE || (GameManager.gameMode == GameManager.GAMEMODE.ONLINE && PhotonNetwork.player.IsMasterClient))
             {
                 NewDeck();
                 StartCoroutine(DistributeFirst7Cards());
@@ -67,7 +67,7 @@ public class CardManager : MonoBehaviour
         {
             if (cardDeck.Count == 0)
             {
-                if (player.playerAlign == Player.PlayerAlign.Bottom)
+                if (player.playerAlign == Player.PlayerAlign.PLAYER)
                 {
                     AlertManager.Instance.Show("We are out of cards.", 1f);
                 }
@@ -78,7 +78,7 @@ public class CardManager : MonoBehaviour
             UnoCard card = cardDeck[0];
             card.transform.SetAsLastSibling();
                 
-            if (player.playerAlign == Player.PlayerAlign.Bottom)
+            if (player.playerAlign == Player.PlayerAlign.PLAYER)
             {
                 card.OpenCard();
             }
@@ -270,7 +270,7 @@ public class CardManager : MonoBehaviour
                         UnoCard card = cardDeck[i];
                         card.transform.SetAsLastSibling();
 
-                        if (player.playerAlign == Player.PlayerAlign.Bottom)
+                        if (player.playerAlign == Player.PlayerAlign.PLAYER)
                         {
                             card.OpenCard();
                         }
@@ -306,7 +306,7 @@ public class CardManager : MonoBehaviour
                         UnoCard card = cardDeck[i];
                         card.transform.SetAsLastSibling();
 
-                        if (player.playerAlign == Player.PlayerAlign.Bottom)
+                        if (player.playerAlign == Player.PlayerAlign.PLAYER)
                         {
                             card.OpenCard();
                         }
@@ -466,9 +466,10 @@ public class CardManager : MonoBehaviour
 
             foreach (UnoCard card in cardDeck)
             {
-                if (card.cardCode == cardCode)
+                if (card.cardCode == cardCode && !newCardDeck.Contains(card))
                 {
                     newCardDeck.Add(card);
+                    break;
                 }
             }
         }
@@ -481,19 +482,19 @@ public class CardManager : MonoBehaviour
 
     public void NewDeck()
     {
-        foreach (var card in cardDeck)
+        foreach (var oldCard in cardDeck)
         {
-            Destroy(card.gameObject);
+            Destroy(oldCard.gameObject);
         }
 
-        foreach (var card in showedCards)
+        foreach (var oldCard in showedCards)
         {
-            Destroy(card.gameObject);
+            Destroy(oldCard.gameObject);
         }
 
-        foreach (var card in clampedCards)
+        foreach (var oldCard in clampedCards)
         {
-            Destroy(card.gameObject);
+            Destroy(oldCard.gameObject);
         }
 
         cardDeck.Clear();

@@ -2103,7 +2103,7 @@ public class GameManager : Photon.PunBehaviour
 		currentType = card.cardType;
 		currentColor = card.cardColor;
 
-		if (currentType < UnoCard.CardType.STOP)
+		if (currentType < UnoCard.CardType.WILD)
 		{
 			StartCoroutine (ShowCurrentColor ());
 		}

@@ -378,7 +378,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
         }
     }
 
-    public override void OnPhotonRandomJoinFailed()
+    public override void OnPhotonRandomJoinFailed(object[] codeAndMsg)
 	{
         RoomOptions options = new RoomOptions();
         options.CustomRoomPropertiesForLobby = new string[]{"fake"};

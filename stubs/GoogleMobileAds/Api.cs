@@ -1,0 +1,201 @@
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api): every ad loads at once; Show runs it to its end at once and draws nothing.
+#pragma warning disable CS0067 // events the scripts attach that the stand-in never raises (no failure, no leaving the app)
+using System;
+
+namespace GoogleMobileAds.Api
+{
+	public enum AdPosition
+	{
+		Top,
+		Bottom
+	}
+
+	public class AdSize
+	{
+		public static readonly AdSize SmartBanner = new AdSize();
+	}
+
+	public class AdRequest
+	{
+		AdRequest()
+		{
+		}
+
+		public class Builder
+		{
+			public AdRequest Build()
+			{
+				return new AdRequest();
+			}
+		}
+	}
+
+	public class AdFailedToLoadEventArgs : EventArgs
+	{
+		public string Message { get; set; }
+	}
+
+	public class Reward : EventArgs
+	{
+		public string Type { get; set; }
+		public double Amount { get; set; }
+	}
+
+	public class BannerView
+	{
+		public event EventHandler<EventArgs> OnAdLoaded;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<EventArgs> OnAdOpening;
+		public event EventHandler<EventArgs> OnAdClosed;
+		public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+		/// <summary>Test-side: whether the banner would be on screen (loaded, not hidden, not destroyed).</summary>
+		public bool IsShowing { get; private set; }
+
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+		{
+			GoogleMobileAds.Common.MobileAdsStandIn.banners.Add(this);
+		}
+
+		/// <summary>Loads at once; a loaded banner shows itself.</summary>
+		public void LoadAd(AdRequest request)
+		{
+			IsShowing = true;
+			if (OnAdLoaded != null)
+			{
+				OnAdLoaded(this, EventArgs.Empty);
+			}
+		}
+
+		public void Show()
+		{
+			IsShowing = true;
+		}
+
+		public void Hide()
+		{
+			IsShowing = false;
+		}
+
+		public void Destroy()
+		{
+			IsShowing = false;
+			GoogleMobileAds.Common.MobileAdsStandIn.banners.Remove(this);
+		}
+	}
+
+	public class InterstitialAd
+	{
+		public event EventHandler<EventArgs> OnAdLoaded;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<EventArgs> OnAdOpening;
+		public event EventHandler<EventArgs> OnAdClosed;
+		public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+		bool loaded;
+
+		public InterstitialAd(string adUnitId)
+		{
+		}
+
+		public void LoadAd(AdRequest request)
+		{
+			loaded = true;
+			if (OnAdLoaded != null)
+			{
+				OnAdLoaded(this, EventArgs.Empty);
+			}
+		}
+
+		public bool IsLoaded()
+		{
+			return loaded;
+		}
+
+		/// <summary>Opens and closes the ad at once; an interstitial shows once, then needs loading again.</summary>
+		public void Show()
+		{
+			if (!loaded)
+			{
+				return;
+			}
+			loaded = false;
+			if (OnAdOpening != null)
+			{
+				OnAdOpening(this, EventArgs.Empty);
+			}
+			if (OnAdClosed != null)
+			{
+				OnAdClosed(this, EventArgs.Empty);
+			}
+		}
+
+		public void Destroy()
+		{
+			loaded = false;
+		}
+	}
+
+	public class RewardBasedVideoAd
+	{
+		public event EventHandler<EventArgs> OnAdLoaded;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<EventArgs> OnAdOpening;
+		public event EventHandler<EventArgs> OnAdStarted;
+		public event EventHandler<Reward> OnAdRewarded;
+		public event EventHandler<EventArgs> OnAdClosed;
+		public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+		internal static RewardBasedVideoAd instance;
+		bool loaded;
+
+		public static RewardBasedVideoAd Instance
+		{
+			get { return instance ?? (instance = new RewardBasedVideoAd()); }
+		}
+
+		RewardBasedVideoAd()
+		{
+		}
+
+		public void LoadAd(AdRequest request, string adUnitId)
+		{
+			loaded = true;
+			if (OnAdLoaded != null)
+			{
+				OnAdLoaded(this, EventArgs.Empty);
+			}
+		}
+
+		public bool IsLoaded()
+		{
+			return loaded;
+		}
+
+		/// <summary>Plays the video to its end at once (opening, started, rewarded, closed); it then needs loading again.</summary>
+		public void Show()
+		{
+			if (!loaded)
+			{
+				return;
+			}
+			loaded = false;
+			if (OnAdOpening != null)
+			{
+				OnAdOpening(this, EventArgs.Empty);
+			}
+			if (OnAdStarted != null)
+			{
+				OnAdStarted(this, EventArgs.Empty);
+			}
+			if (OnAdRewarded != null)
+			{
+				OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
+			}
+			if (OnAdClosed != null)
+			{
+				OnAdClosed(this, EventArgs.Empty);
+			}
+		}
+	}
+}

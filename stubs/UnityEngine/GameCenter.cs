@@ -1,0 +1,8 @@
+// Stands in for UnityEngine.SocialPlatforms.GameCenter (imported by the scripts; Apple's Game Center is absent here).
+namespace UnityEngine.SocialPlatforms.GameCenter
+{
+	public class GameCenterPlatform
+	{
+		public static void ShowDefaultAchievementCompletionBanner(bool value) { }
+	}
+}

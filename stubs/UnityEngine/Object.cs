@@ -1,0 +1,87 @@
+// Stands in for UnityEngine.Object: names, instance ids, Unity's null check, Instantiate, Destroy and the Find functions.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		static int s_NextId;
+		readonly int m_InstanceID = ++s_NextId;
+		string m_Name = "";
+
+		/// <summary>Set once the object has been destroyed; it then compares equal to null.</summary>
+		internal bool m_Destroyed;
+
+		public virtual string name
+		{
+			get { return m_Name; }
+			set { m_Name = value; }
+		}
+
+		public int GetInstanceID() { return m_InstanceID; }
+
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+		public override int GetHashCode() { return m_InstanceID; }
+
+		public override bool Equals(object other)
+		{
+			if (other != null && !(other is Object)) return false;
+			return CompareBaseObjects(this, other as Object);
+		}
+
+		static bool IsAlive(Object o) { return !ReferenceEquals(o, null) && !o.m_Destroyed; }
+
+		static bool CompareBaseObjects(Object a, Object b)
+		{
+			bool aNull = !IsAlive(a);
+			bool bNull = !IsAlive(b);
+			if (aNull && bNull) return true;
+			if (aNull || bNull) return false;
+			return ReferenceEquals(a, b);
+		}
+
+		public static bool operator ==(Object x, Object y) { return CompareBaseObjects(x, y); }
+		public static bool operator !=(Object x, Object y) { return !CompareBaseObjects(x, y); }
+		public static implicit operator bool(Object exists) { return IsAlive(exists); }
+
+		// ---- Instantiate ----
+
+		public static Object Instantiate(Object original) { return Engine.Clone(original, null, false, null, null); }
+		public static Object Instantiate(Object original, Transform parent) { return Engine.Clone(original, parent, false, null, null); }
+		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Engine.Clone(original, parent, instantiateInWorldSpace, null, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, null, true, position, rotation); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Engine.Clone(original, parent, true, position, rotation); }
+
+		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, false, null, null); }
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent, false, null, null); }
+		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Engine.Clone(original, parent, worldPositionStays, null, null); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, null, true, position, rotation); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Engine.Clone(original, parent, true, position, rotation); }
+
+		// ---- Destroy ----
+
+		/// <summary>Destroys the object at the end of the frame (or t seconds of game time later).</summary>
+		public static void Destroy(Object obj) { Destroy(obj, 0f); }
+		public static void Destroy(Object obj, float t) { if (IsAlive(obj)) Engine.ScheduleDestroy(obj, t); }
+
+		/// <summary>Destroys the object at once.</summary>
+		public static void DestroyImmediate(Object obj) { if (IsAlive(obj)) Engine.DestroyNow(obj); }
+		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
+
+		/// <summary>There are no scene loads here, so nothing to do.</summary>
+		public static void DontDestroyOnLoad(Object target) { }
+
+		// ---- Find (active objects only) ----
+
+		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+		public static Object FindObjectOfType(Type type) { return Engine.FindActive(type).FirstOrDefault(); }
+
+		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindActive(typeof(T)).Cast<T>().ToArray(); }
+
+		public static Object[] FindObjectsOfType(Type type) { return Engine.FindActive(type).ToArray(); }
+	}
+}
