@@ -214,8 +214,7 @@ static class Program
 	static Type TypeOf (string target, out string member)
 	{
 		int dot = target.LastIndexOf ('.');
-		//The game's types, and the stand-ins' (whose static calls act as the other players or the store)
-		Type type = dot > 0 ? typeof (MainScene).Assembly.GetType (target.Substring (0, dot)) ?? typeof (Engine).Assembly.GetType (target.Substring (0, dot)) : null;
+		Type type = dot > 0 ? typeof (MainScene).Assembly.GetType (target.Substring (0, dot)) : null;
 		if (type == null)
 		{
 			throw new ArgumentException ("expected Type.member of the game, not '" + target + "'");

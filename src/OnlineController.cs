@@ -617,6 +617,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
                 Text text = go.GetComponent<Text>();
 
                 string[] message = messages[i].ToString().Split('-');
+                if (message.Length > 4) message = new string[]{message[0], message[1], string.Join("-", message, 2, message.Length - 3), message[message.Length - 1]};
                 if (message.Length == 4 && message[0] == "UnoWithFriends" && message[1].StartsWith("T:") && message[2].StartsWith("N:")){
                     if (message[3].StartsWith("R:")){
                         if (senders[i] != UserName)
