@@ -5,18 +5,10 @@ using System.Collections;
 /// <summary>
 /// Profile popup with the player's avatar and name; closing it shows the home screen again.
 /// </summary>
-public class ProfileManager : Singleton<ProfileManager> {
+public class ProfileManager : Popup<ProfileManager> {
 
 	public Image avatarImage;
 	public Text playernameText;
-
-	private GameObject firstChild;
-
-	private float fLastTimer = 1;
-	void Start () {
-		firstChild = transform.GetChild(0).gameObject;
-		firstChild.SetActive(false);
-	}
 
 	void Update () {
 		if(firstChild.activeInHierarchy && Input.GetKeyUp(KeyCode.Escape) && Application.platform == RuntimePlatform.Android){
@@ -63,33 +55,5 @@ public class ProfileManager : Singleton<ProfileManager> {
 			Singleton<HomeManager>.Instance.UpdateAvatar();
 			RefreshAvatar();
 		}
-	}
-
-	IEnumerator ShowEffect(){
-		firstChild.SetActive(true);
-		Transform board = firstChild.transform.GetChild(0);
-		float fTimer = 0;
-
-		while(fTimer < 2.2f){
-			float fValue = Mathf.Sin(fTimer) * 1.18f;
-			board.localScale = new Vector2(fValue, fValue);
-			fLastTimer = fTimer;
-			fTimer += Time.deltaTime * 7;
-			yield return new WaitForFixedUpdate();
-		}	
-	}
-
-	IEnumerator HideEffect(){
-		Transform board = firstChild.transform.GetChild(0);
-		float fTimer = fLastTimer;
-
-		while(fTimer > 0){
-			float fValue = Mathf.Sin(fTimer) * 1.18f;
-			board.localScale = new Vector2(fValue, fValue);
-			fTimer -= Time.deltaTime * 9;
-			yield return new WaitForFixedUpdate();
-		}	
-
-		firstChild.SetActive(false);
 	}
 }

@@ -6,7 +6,7 @@ using System.Collections;
 /// Coin shop popup listing ResourcesManager.shopItems; each item's button buys through Purchaser,
 /// and closing the popup shows the home screen again.
 /// </summary>
-public class ShopPopup : Singleton<ShopPopup> {
+public class ShopPopup : Popup<ShopPopup> {
 
 	/// <summary>
 	/// One copy of itemTemplate (children "Icon", "Value" and "Cost") is made here per shop item,
@@ -16,12 +16,8 @@ public class ShopPopup : Singleton<ShopPopup> {
 	public GameObject itemTemplate;
 	public GameObject completeFx;
 
-	private GameObject firstChild;
-
-	private float fLastTimer = 1;
-	void Start () {
-		firstChild = transform.GetChild(0).gameObject;
-		firstChild.SetActive(false);
+	protected override void Start () {
+		base.Start();
 
 		ShopItem[] items = ResourcesManager.Instance.shopItems;
 		for(int i = 0; i < items.Length; i++){
@@ -71,33 +67,5 @@ public class ShopPopup : Singleton<ShopPopup> {
 
 		completeFx.SetActive(false);
 		StartCoroutine(Singleton<HomeManager>.Instance.Counting());
-	}
-
-	IEnumerator ShowEffect(){
-		firstChild.SetActive(true);
-		Transform board = firstChild.transform.GetChild(0);
-		float fTimer = 0;
-
-		while(fTimer < 2.2f){
-			float fValue = Mathf.Sin(fTimer) * 1.18f;
-			board.localScale = new Vector2(fValue, fValue);
-			fLastTimer = fTimer;
-			fTimer += Time.deltaTime * 7;
-			yield return new WaitForFixedUpdate();
-		}	
-	}
-
-	IEnumerator HideEffect(){
-		Transform board = firstChild.transform.GetChild(0);
-		float fTimer = fLastTimer;
-
-		while(fTimer > 0){
-			float fValue = Mathf.Sin(fTimer) * 1.18f;
-			board.localScale = new Vector2(fValue, fValue);
-			fTimer -= Time.deltaTime * 9;
-			yield return new WaitForFixedUpdate();
-		}	
-
-		firstChild.SetActive(false);
 	}
 }

@@ -6,7 +6,7 @@ using System.Collections;
 /// Popup shown while an online room fills; when its timer runs out RefreshPopup opens, and
 /// RefreshPopup.Hide resets the timer.
 /// </summary>
-public class WaitingPopup : Singleton<WaitingPopup> {
+public class WaitingPopup : Popup<WaitingPopup> {
 
 	public Text messageText;
 
@@ -15,15 +15,7 @@ public class WaitingPopup : Singleton<WaitingPopup> {
 	/// </summary>
 	public float waitTime = 30.0f;
 
-	private GameObject firstChild;
-
-	private float fLastTimer = 1;
 	private float fWaitTimer;
-	void Start () {
-		firstChild = transform.GetChild(0).gameObject;
-		firstChild.SetActive(false);
-	}
-
 	/// <summary>
 	/// No back key here: the game screen below it answers back with QuitGamePopup.
 	/// </summary>
@@ -48,33 +40,5 @@ public class WaitingPopup : Singleton<WaitingPopup> {
 
 	public void ResetTimer(){
 		fWaitTimer = waitTime;
-	}
-
-	IEnumerator ShowEffect(){
-		firstChild.SetActive(true);
-		Transform board = firstChild.transform.GetChild(0);
-		float fTimer = 0;
-
-		while(fTimer < 2.2f){
-			float fValue = Mathf.Sin(fTimer) * 1.18f;
-			board.localScale = new Vector2(fValue, fValue);
-			fLastTimer = fTimer;
-			fTimer += Time.deltaTime * 7;
-			yield return new WaitForFixedUpdate();
-		}	
-	}
-
-	IEnumerator HideEffect(){
-		Transform board = firstChild.transform.GetChild(0);
-		float fTimer = fLastTimer;
-
-		while(fTimer > 0){
-			float fValue = Mathf.Sin(fTimer) * 1.18f;
-			board.localScale = new Vector2(fValue, fValue);
-			fTimer -= Time.deltaTime * 9;
-			yield return new WaitForFixedUpdate();
-		}	
-
-		firstChild.SetActive(false);
 	}
 }
