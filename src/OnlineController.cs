@@ -626,6 +626,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
                         }
                         else
                         {
+                            Destroy(go);
                             continue;
                         }
                     }
@@ -636,11 +637,13 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
                         }
                         else
                         {
+                            Destroy(go);
                             continue;
                         }
                     }
                     else
                     {
+                        Destroy(go);
                         continue;
                     }
                 }
