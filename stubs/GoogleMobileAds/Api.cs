@@ -6,7 +6,6 @@ namespace GoogleMobileAds.Api
 {
 	public enum AdPosition
 	{
-		Top,
 		Bottom
 	}
 
@@ -32,13 +31,10 @@ namespace GoogleMobileAds.Api
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
-		public string Message { get; set; }
 	}
 
 	public class Reward : EventArgs
 	{
-		public string Type { get; set; }
-		public double Amount { get; set; }
 	}
 
 	public class BannerView
@@ -65,11 +61,6 @@ namespace GoogleMobileAds.Api
 			{
 				OnAdLoaded(this, EventArgs.Empty);
 			}
-		}
-
-		public void Show()
-		{
-			IsShowing = true;
 		}
 
 		public void Hide()
@@ -190,7 +181,7 @@ namespace GoogleMobileAds.Api
 			}
 			if (OnAdRewarded != null)
 			{
-				OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
+				OnAdRewarded(this, new Reward());
 			}
 			if (OnAdClosed != null)
 			{

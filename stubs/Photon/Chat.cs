@@ -10,7 +10,6 @@ namespace ExitGames.Client.Photon.Chat
 		Uninitialized,
 		ConnectingToNameServer,
 		ConnectedToFrontEnd,
-		Disconnecting,
 		Disconnected
 	}
 
@@ -30,7 +29,6 @@ namespace ExitGames.Client.Photon.Chat
 
 	public interface IChatClientListener
 	{
-		void DebugReturn(DebugLevel level, string message);
 		void OnDisconnected();
 		void OnConnected();
 		void OnChatStateChange(ChatState state);
@@ -38,7 +36,6 @@ namespace ExitGames.Client.Photon.Chat
 		void OnPrivateMessage(string sender, object message, string channelName);
 		void OnSubscribed(string[] channels, bool[] results);
 		void OnUnsubscribed(string[] channels);
-		void OnStatusUpdate(string user, int status, bool gotMessage, object message);
 	}
 
 	/// <summary>
@@ -53,7 +50,6 @@ namespace ExitGames.Client.Photon.Chat
 		readonly List<Action> incoming = new List<Action>();
 		readonly HashSet<string> subscribed = new HashSet<string>();
 
-		public ConnectionProtocol TransportProtocol { get; private set; }
 		public bool UseBackgroundWorkerForSending { get; set; }
 		public AuthenticationValues AuthValues { get; set; }
 		public ChatState State { get; private set; }
@@ -66,7 +62,6 @@ namespace ExitGames.Client.Photon.Chat
 		public ChatClient(IChatClientListener listener, ConnectionProtocol protocol = ConnectionProtocol.Udp)
 		{
 			this.listener = listener;
-			TransportProtocol = protocol;
 			State = ChatState.Uninitialized;
 		}
 

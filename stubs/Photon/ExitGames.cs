@@ -20,16 +20,11 @@ namespace ExitGames.Client.Photon
 
 	public enum ConnectionProtocol
 	{
-		Udp = 0,
-		Tcp = 1
+		Udp = 0
 	}
 
 	public enum DebugLevel : byte
 	{
-		OFF = 0,
-		ERROR = 1,
-		WARNING = 2,
-		INFO = 3,
-		ALL = 5
+		ERROR = 1
 	}
 }

@@ -7,11 +7,8 @@ using UnityEngine;
 
 public enum DisconnectCause
 {
-	ExceptionOnConnect,
 	Exception,
-	DisconnectByServerTimeout,
-	DisconnectByClientTimeout,
-	InternalReceiveException
+	DisconnectByServerTimeout
 }
 
 public class TypedLobby
@@ -24,7 +21,6 @@ public class RaiseEventOptions
 
 public class ServerSettings
 {
-	public string AppID = string.Empty;
 	public string ChatAppID = string.Empty;
 }
 
@@ -43,12 +39,10 @@ public class PhotonPlayer
 	public int ID { get; internal set; }
 	public string NickName { get; set; }
 	public string UserId { get; internal set; }
-	public bool IsLocal { get; private set; }
 	public Hashtable CustomProperties { get; private set; }
 
-	internal PhotonPlayer(bool isLocal, int id, string nickName)
+	internal PhotonPlayer(int id, string nickName)
 	{
-		IsLocal = isLocal;
 		ID = id;
 		NickName = nickName;
 		CustomProperties = new Hashtable();
@@ -161,7 +155,7 @@ public static class PhotonNetwork
 		OnEventCall = null;
 		PhotonServerSettings = new ServerSettings();
 		state = ClientState.Disconnected;
-		localPlayer = new PhotonPlayer(true, -1, string.Empty);
+		localPlayer = new PhotonPlayer(-1, string.Empty);
 		currentRoom = null;
 		rooms.Clear();
 		ClearPending();
@@ -402,7 +396,7 @@ public static class PhotonNetwork
 			return false;
 		}
 		object sent = eventContent is Array ? ((Array)eventContent).Clone() : eventContent;
-		PhotonTestServer.raisedEvents.Add(new PhotonTestServer.RaisedEvent(eventCode, sent, sendReliable, localPlayer.ID));
+		PhotonTestServer.raisedEvents.Add(new PhotonTestServer.RaisedEvent(eventCode, sent));
 		return true;
 	}
 

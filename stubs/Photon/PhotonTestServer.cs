@@ -15,15 +15,11 @@ public static class PhotonTestServer
 	{
 		public readonly byte Code;
 		public readonly object Content;
-		public readonly bool Reliable;
-		public readonly int SenderId;
 
-		public RaisedEvent(byte code, object content, bool reliable, int senderId)
+		public RaisedEvent(byte code, object content)
 		{
 			Code = code;
 			Content = content;
-			Reliable = reliable;
-			SenderId = senderId;
 		}
 	}
 
@@ -33,12 +29,6 @@ public static class PhotonTestServer
 	public static List<RaisedEvent> RaisedEvents
 	{
 		get { return raisedEvents; }
-	}
-
-	/// <summary>The rooms the server holds (open or not).</summary>
-	public static IReadOnlyList<Room> Rooms
-	{
-		get { return PhotonNetwork.rooms; }
 	}
 
 	/// <summary>Forgets all game-server and chat state without calling any callback (safe before or after Engine.Reset).</summary>
@@ -57,7 +47,7 @@ public static class PhotonTestServer
 		Room room = new Room(name, maxPlayers, true, true, customProperties, listed);
 		foreach (string playerName in playerNames)
 		{
-			room.AddPlayer(new PhotonPlayer(false, 0, playerName));
+			room.AddPlayer(new PhotonPlayer(0, playerName));
 		}
 		PhotonNetwork.rooms.Add(room);
 		return room;
@@ -67,7 +57,7 @@ public static class PhotonTestServer
 	public static PhotonPlayer AddRemotePlayer(string nickName, Hashtable customProperties = null)
 	{
 		Room room = RequireRoom();
-		PhotonPlayer newPlayer = room.AddPlayer(new PhotonPlayer(false, 0, nickName));
+		PhotonPlayer newPlayer = room.AddPlayer(new PhotonPlayer(0, nickName));
 		newPlayer.SetCustomProperties(customProperties);
 		PhotonNetwork.Send(b => b.OnPhotonPlayerConnected(newPlayer));
 		return newPlayer;

@@ -6,10 +6,6 @@ namespace UnityEngine.Purchasing.Security
 {
 	public class IAPSecurityException : Exception
 	{
-		public IAPSecurityException()
-		{
-		}
-
 		public IAPSecurityException(string message) : base(message)
 		{
 		}
@@ -17,25 +13,10 @@ namespace UnityEngine.Purchasing.Security
 
 	public interface IPurchaseReceipt
 	{
-		string productID { get; }
-		DateTime purchaseDate { get; }
-		string transactionID { get; }
 	}
 
 	public class GooglePlayReceipt : IPurchaseReceipt
 	{
-		public string productID { get; private set; }
-		public DateTime purchaseDate { get; private set; }
-		public string transactionID { get; private set; }
-		public string packageName { get; private set; }
-
-		public GooglePlayReceipt(string productID, string transactionID, string packageName, DateTime purchaseDate)
-		{
-			this.productID = productID;
-			this.transactionID = transactionID;
-			this.packageName = packageName;
-			this.purchaseDate = purchaseDate;
-		}
 	}
 
 	/// <summary>Generated Google Play key data: the stand-in holds no key.</summary>
@@ -77,14 +58,13 @@ namespace UnityEngine.Purchasing.Security
 			{
 				throw new IAPSecurityException("Receipt was issued for another application.");
 			}
-			return new IPurchaseReceipt[] { new GooglePlayReceipt(issued.ProductId, issued.TransactionId, issued.PackageName, issued.PurchaseDate) };
+			return new IPurchaseReceipt[] { new GooglePlayReceipt() };
 		}
 	}
 
 	internal class IssuedReceipt
 	{
 		public string Receipt;
-		public string ProductId;
 		public string TransactionId;
 		public string PackageName;
 		public DateTime PurchaseDate;
@@ -101,7 +81,6 @@ namespace UnityEngine.Purchasing.Security
 			lastTransaction++;
 			IssuedReceipt receipt = new IssuedReceipt
 			{
-				ProductId = productId,
 				TransactionId = "standin." + lastTransaction,
 				PackageName = packageName,
 				PurchaseDate = DateTime.UtcNow

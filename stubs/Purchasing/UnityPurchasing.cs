@@ -12,34 +12,23 @@ namespace UnityEngine.Purchasing
 {
 	public enum ProductType
 	{
-		Consumable,
-		NonConsumable,
-		Subscription
+		Consumable
 	}
 
 	public enum PurchaseProcessingResult
 	{
-		Complete,
-		Pending
+		Complete
 	}
 
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable,
-		ExistingPurchasePending,
 		ProductUnavailable,
-		SignatureInvalid,
-		UserCancelled,
-		PaymentDeclined,
-		DuplicateTransaction,
-		Unknown
+		PaymentDeclined
 	}
 
 	public enum InitializationFailureReason
 	{
-		PurchasingUnavailable,
-		NoProductsAvailable,
-		AppNotKnown
+		NoProductsAvailable
 	}
 
 	public interface IPurchasingModule
@@ -59,14 +48,10 @@ namespace UnityEngine.Purchasing
 	public class ProductDefinition
 	{
 		public string id { get; private set; }
-		public string storeSpecificId { get; private set; }
-		public ProductType type { get; private set; }
 
 		public ProductDefinition(string id, ProductType type)
 		{
 			this.id = id;
-			storeSpecificId = id;
-			this.type = type;
 		}
 	}
 
@@ -75,12 +60,6 @@ namespace UnityEngine.Purchasing
 		public ProductDefinition definition { get; private set; }
 		public bool availableToPurchase { get; internal set; }
 		public string receipt { get; internal set; }
-		public string transactionID { get; internal set; }
-
-		public bool hasReceipt
-		{
-			get { return !string.IsNullOrEmpty(receipt); }
-		}
 
 		internal Product(ProductDefinition definition)
 		{
@@ -233,7 +212,6 @@ namespace UnityEngine.Purchasing
 				return;
 			}
 			Security.IssuedReceipt issued = Security.IssuedReceipts.Issue(product.definition.id, Application.identifier);
-			product.transactionID = issued.TransactionId;
 			product.receipt = issued.Receipt;
 			listener.ProcessPurchase(new PurchaseEventArgs(product));
 		}

@@ -15,13 +15,11 @@ namespace Spine
 
 	public class TrackEntry
 	{
-		public int TrackIndex { get; private set; }
 		public Animation Animation { get; private set; }
 		public bool Loop { get; set; }
 
-		internal TrackEntry(int trackIndex, Animation animation, bool loop)
+		internal TrackEntry(Animation animation, bool loop)
 		{
-			TrackIndex = trackIndex;
 			Animation = animation;
 			Loop = loop;
 		}
@@ -34,7 +32,7 @@ namespace Spine
 		/// <summary>Starts the clip on the track from its beginning: a new entry replaces the track's current one.</summary>
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
 		{
-			TrackEntry entry = new TrackEntry(trackIndex, new Animation(animationName), loop);
+			TrackEntry entry = new TrackEntry(new Animation(animationName), loop);
 			tracks[trackIndex] = entry;
 			return entry;
 		}

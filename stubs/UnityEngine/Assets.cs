@@ -6,8 +6,6 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-
 	public class Texture : Object
 	{
 		internal int m_Width;
@@ -21,7 +19,6 @@ namespace UnityEngine
 	public sealed class Texture2D : Texture
 	{
 		public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
-		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
 
 		/// <summary>Takes the width and height from PNG data; false (texture unchanged) for anything else.</summary>
 		public bool LoadImage(byte[] data)
@@ -31,11 +28,6 @@ namespace UnityEngine
 			m_Height = h;
 			return true;
 		}
-
-		public bool LoadImage(byte[] data, bool markNonReadable) { return LoadImage(data); }
-
-		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
 
 		/// <summary>A valid PNG of the texture's size (blank, transparent pixels).</summary>
 		public byte[] EncodeToPNG()
@@ -103,15 +95,10 @@ namespace UnityEngine
 		Sprite() { }
 
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; }
 
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+			return new Sprite { texture = texture };
 		}
 	}
 
@@ -119,14 +106,9 @@ namespace UnityEngine
 	{
 		AudioClip() { }
 
-		public int samples { get; private set; }
-		public int channels { get; private set; }
-		public int frequency { get; private set; }
-		public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
-
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+			return new AudioClip { name = name };
 		}
 	}
 
@@ -134,13 +116,12 @@ namespace UnityEngine
 	/// A request that completes at once: file:// addresses read the file; any other address fails
 	/// (error set, no data) as there is no network. texture is null unless the data is a PNG.
 	/// </summary>
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		readonly byte[] m_Bytes = new byte[0];
 
 		public WWW(string url)
 		{
-			this.url = url;
 			Uri uri;
 			if (url != null && Uri.TryCreate(url, UriKind.Absolute, out uri) && uri.IsFile)
 			{
@@ -156,12 +137,8 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 		public string error { get; private set; }
-		public byte[] bytes { get { return m_Bytes; } }
-		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
 
 		/// <summary>A new texture of the PNG's size each time; null when the request failed or the data is no PNG.</summary>
 		public Texture2D texture
@@ -173,12 +150,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(m_Bytes); }
-
 		public override bool keepWaiting { get { return !isDone; } }
-
-		public void Dispose() { }
-
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
 	}
 }

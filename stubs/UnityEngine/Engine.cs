@@ -31,12 +31,6 @@ namespace UnityEngine
 		/// <summary>Every Debug.LogError/LogException message, incl. exceptions thrown by scripts.</summary>
 		public static List<string> Errors { get; } = new List<string>();
 
-		/// <summary>Calls made on AndroidJavaObject/AndroidJavaClass, as "class.method(args)".</summary>
-		public static List<string> DeviceCalls { get; } = new List<string>();
-
-		/// <summary>Set by Application.Quit.</summary>
-		public static bool QuitRequested { get; set; }
-
 		/// <summary>Whether Debug output goes to standard error (default true).</summary>
 		public static bool LogToStderr { get; set; } = true;
 
@@ -54,7 +48,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Destroys every object (OnDisable/OnDestroy run), resets Time, Input, the platform (Android),
-		/// OpenedUrls, Errors, DeviceCalls and QuitRequested, makes the folder and reloads PlayerPrefs from it.
+		/// OpenedUrls and Errors, makes the folder and reloads PlayerPrefs from it.
 		/// </summary>
 		public static void Reset(string persistentDataPath)
 		{
@@ -71,8 +65,6 @@ namespace UnityEngine
 			Platform = RuntimePlatform.Android;
 			OpenedUrls.Clear();
 			Errors.Clear();
-			DeviceCalls.Clear();
-			QuitRequested = false;
 
 			string dir = Path.GetFullPath(persistentDataPath);
 			Directory.CreateDirectory(dir);
@@ -128,7 +120,7 @@ namespace UnityEngine
 			for (int i = 0; i < frames; i++) Frame();
 		}
 
-		/// <summary>Input.GetKeyUp/GetKeyDown/GetKey(key) answer true during the next frame.</summary>
+		/// <summary>Input.GetKeyUp/GetKey(key) answer true during the next frame.</summary>
 		public static void PressKey(KeyCode key) { Input.Press(key); }
 
 		/// <summary>OnApplicationPause(paused) on every script of an active object.</summary>
@@ -192,7 +184,7 @@ namespace UnityEngine
 				Send(b, "OnDisable");
 			}
 			if (!g.activeInHierarchy)
-				StopCoroutines(b, s => true);
+				StopCoroutines(b);
 		}
 
 		// ==== messages ====
@@ -236,8 +228,6 @@ namespace UnityEngine
 		internal sealed class CoroutineState
 		{
 			public MonoBehaviour Owner;
-			public IEnumerator Root;
-			public string MethodName;
 			public Coroutine Handle;
 			public readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
 			public object Wait;
@@ -246,7 +236,7 @@ namespace UnityEngine
 			public bool Done;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null)
 			{
@@ -258,7 +248,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var s = new CoroutineState { Owner = owner, Root = routine, MethodName = methodName };
+			var s = new CoroutineState { Owner = owner };
 			s.Handle = new Coroutine(s);
 			s.Stack.Push(routine);
 			s_Coroutines.Add(s);
@@ -266,10 +256,10 @@ namespace UnityEngine
 			return s.Handle;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Func<CoroutineState, bool> match)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (CoroutineState s in s_Coroutines)
-				if (!s.Done && ReferenceEquals(s.Owner, owner) && match(s))
+				if (!s.Done && ReferenceEquals(s.Owner, owner))
 					s.Done = true;
 		}
 
@@ -298,7 +288,7 @@ namespace UnityEngine
 					continue;
 				}
 				object y = top.Current;
-				if (y is IEnumerator nested && !(y is CustomYieldInstruction))
+				if (y is IEnumerator nested)
 				{
 					s.Stack.Push(nested);
 					continue;
@@ -330,8 +320,6 @@ namespace UnityEngine
 					return c.m_State.Done;
 				case WaitForSeconds _:
 					return nextFrame && Time.s_Time + 1e-5 >= s.WaitUntil;
-				case WaitForEndOfFrame _:
-					return true;
 				case CustomYieldInstruction cy:
 					if (!nextFrame) return false;
 					try
@@ -380,7 +368,7 @@ namespace UnityEngine
 			{
 				foreach (Component c in o.m_Components)
 				{
-					if (c is MonoBehaviour b) StopCoroutines(b, s => true);
+					if (c is MonoBehaviour b) StopCoroutines(b);
 					c.m_Destroyed = true;
 				}
 				o.m_Destroyed = true;
@@ -395,7 +383,7 @@ namespace UnityEngine
 			{
 				if (b.m_EnableCalled) { b.m_EnableCalled = false; Send(b, "OnDisable"); }
 				if (b.m_Awoken) Send(b, "OnDestroy");
-				StopCoroutines(b, s => true);
+				StopCoroutines(b);
 			}
 			c.m_Destroyed = true;
 			if (c.m_GameObject != null)
@@ -422,7 +410,7 @@ namespace UnityEngine
 
 		// ==== instantiate ====
 
-		internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original)
 		{
 			if (original == null)
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -444,22 +432,7 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 
 			Transform t = copy.transform;
-			if (position.HasValue)
-			{
-				t.SetParentInternal(parent, false);
-				t.position = position.Value;
-				t.rotation = rotation.Value;
-			}
-			else if (parent == null || worldSpace)
-			{
-				t.SetParentInternal(parent, false);
-				t.position = source.transform.position;
-				t.rotation = source.transform.rotation;
-			}
-			else
-			{
-				t.SetParentInternal(parent, false);
-			}
+			t.position = source.transform.position;
 
 			Refresh(copy);
 			return original is GameObject ? copy : map[original];
@@ -470,7 +443,6 @@ namespace UnityEngine
 			var g = new GameObject(source.name);
 			g.m_IsActive = source.m_IsActive;
 			g.tag = source.tag;
-			g.layer = source.layer;
 			map[source] = g;
 			map[source.transform] = g.transform;
 			pairs.Add(new KeyValuePair<Component, Component>(source.transform, g.transform));

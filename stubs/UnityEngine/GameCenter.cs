@@ -3,6 +3,5 @@ namespace UnityEngine.SocialPlatforms.GameCenter
 {
 	public class GameCenterPlatform
 	{
-		public static void ShowDefaultAchievementCompletionBanner(bool value) { }
 	}
 }

@@ -1,14 +1,7 @@
-// Stands in for UnityEngine.SceneManagement: the one scene there is (MainScene).
+// Stands in for UnityEngine.SceneManagement (imported by the scripts; there are no scene loads here).
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get { return "MainScene"; } }
-		public int buildIndex { get { return 0; } }
-	}
-
 	public static class SceneManager
 	{
-		public static Scene GetActiveScene() { return new Scene(); }
 	}
 }
