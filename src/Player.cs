@@ -192,9 +192,7 @@ public class Player : MonoBehaviour
 			return;
 		}
 
-		cards.Remove (card);
-		CardManager.Instance.ShowCard (card);
-		RePositionCards ();
+		Discard (card);
 
 		//WildChoose* sends the wild cards, unless the game ends with them
 		if (GameManager.gameMode == GameManager.GAMEMODE.ONLINE && (card.cardType < UnoCard.CardType.WILD || cards.Count == 0))
@@ -202,11 +200,7 @@ public class Player : MonoBehaviour
 			gameManager.MakeTurn (this, card);
 		}
 
-		if (cards.Count == 0)
-		{
-			gameManager.gameOver = true;
-		}
-		else if (cards.Count == 1)
+		if (cards.Count == 1)
 		{
 			if (isLocal)
 			{
@@ -266,14 +260,7 @@ public class Player : MonoBehaviour
 			return;
 		}
 
-		cards.Remove (card);
-		CardManager.Instance.ShowCard (card);
-		RePositionCards ();
-
-		if (cards.Count == 0)
-		{
-			gameManager.gameOver = true;
-		}
+		Discard (card);
 
 		switch (card.cardType)
 		{
@@ -295,6 +282,19 @@ public class Player : MonoBehaviour
 		default:
 			gameManager.NextPlayer ();
 			break;
+		}
+	}
+
+	//The card goes from the hand to the table; an empty hand ends the game
+	private void Discard (UnoCard card)
+	{
+		cards.Remove (card);
+		CardManager.Instance.ShowCard (card);
+		RePositionCards ();
+
+		if (cards.Count == 0)
+		{
+			GameManager.Instance.gameOver = true;
 		}
 	}
 
