@@ -1854,6 +1854,10 @@ public class GameManager : Photon.PunBehaviour
 		topplayerTurnFx.SetActive (false);
 		rightplayerTurnFx.SetActive (false);
 		needCardArrow.SetActive (false);
+		wildColorBoard.SetActive (false);
+		isWildDraw4 = false;
+		HideUnoButton ();
+		isClockWise = true;
 
 		localPlayer = null;
 		gameOver = false;

@@ -192,8 +192,12 @@ public class OfflineGameTests
 	[Fact]
 	public void Job16_GoHomeOrBackAsksToQuitResumeClosesQuitGoesHome ()
 	{
-		Table.Start ();
+		Table.Start (2);
 		QuitGamePopup popup = QuitGamePopup.Instance;
+		Table.Arrange (Table.Filler, "5", "11,14,7", "201");
+		Table.Tap (11);
+		Table.Tap (14);
+		Assert.True (Game.wildColorBoard.activeSelf && Game.isWildDraw4 && !Game.isClockWise && Game.unoButton.activeSelf);
 
 		Game.GoHome ();
 		Assert.True (popup.IsShowing ());
@@ -212,6 +216,14 @@ public class OfflineGameTests
 		Assert.False (Game.IsPlaying ());
 		Assert.Null (Game.GetLocalPlayer ());
 		Assert.True (HomeShown ());
+
+		HomeManager.Instance.PlayComputer2 ();
+		Table.UntilPlaying ();
+		Assert.True (Game.isClockWise);
+		Assert.False (Game.wildColorBoard.activeSelf || Game.isWildDraw4 || Game.unoButton.activeSelf);
+		Table.Arrange (Table.Filler, "5", "7,8", "201", "201", "201");
+		Table.Tap (7);
+		Assert.Equal (1, Game.currentPlayer);
 	}
 
 	[Fact]
