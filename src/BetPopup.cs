@@ -75,6 +75,7 @@ public class BetPopup : Singleton<BetPopup>
         GameManager.numberPlayer = 4;
 
         GameManager.Instance.ServerReady();
+        Singleton<HomeManager>.Instance.Hide();
 
         firstChild.SetActive(false);
 

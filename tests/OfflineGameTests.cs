@@ -175,7 +175,7 @@ public class OfflineGameTests
 		bet.thirdToggle.isOn = true;
 		bet.Play ();
 		Assert.Equal (85, PlayerPrefs.GetInt (GameManager.COIN, 0));
-		Assert.False (Table.Open (bet));
+		Assert.False (Table.Open (bet) || HomeShown ());
 		Table.UntilPlaying ();
 		Assert.True (Game.IsPlaying ());
 
@@ -187,6 +187,7 @@ public class OfflineGameTests
 
 		Assert.Equal (115, PlayerPrefs.GetInt (GameManager.COIN, 0));
 		Assert.Equal ("115", HomeManager.Instance.coinText.text);
+		Assert.True (HomeShown ());
 	}
 
 	[Fact]
