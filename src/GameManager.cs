@@ -1630,7 +1630,7 @@ public class GameManager : Photon.PunBehaviour
                                 topplayerStars.GetChild(i).gameObject.SetActive(false);
                         }
                     }
-                    pls[player.userID - 1] = player;
+                    pls[players.Count (p => p.userID < player.userID)] = player;
                 }
 
                 for (int i = 0; i < numberPlayer; i++)
@@ -1694,7 +1694,7 @@ public class GameManager : Photon.PunBehaviour
                 Player[] pls1 = new Player[numberPlayer];
                 foreach (Player player in players)
                 {
-                    pls1[player.userID - 1] = player;
+                    pls1[players.Count (p => p.userID < player.userID)] = player;
                 }
 
                 for (int i = 0; i < numberPlayer; i++)
@@ -1773,7 +1773,7 @@ public class GameManager : Photon.PunBehaviour
                 Player[] pls2 = new Player[numberPlayer];
                 foreach (Player player in players)
                 {
-                    pls2[player.userID - 1] = player;
+                    pls2[players.Count (p => p.userID < player.userID)] = player;
                 }
 
                 for (int i = 0; i < numberPlayer; i++)

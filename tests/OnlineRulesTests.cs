@@ -235,6 +235,22 @@ public class OnlineRulesTests
 		Assert.False (Online.Shown (MessagePopup.Instance));
 	}
 
+	[Fact]
+	public void ARoomRefilledAfterALeaverDealsInTheOrderOfTheIDs ()
+	{
+		GameScene.Start ();
+		Online.Play (3);
+		PhotonTestServer.RemoveRemotePlayer (PhotonTestServer.AddRemotePlayer ("Bob"));
+		PhotonTestServer.AddRemotePlayer ("Carl");
+		PhotonTestServer.AddRemotePlayer ("Dave");
+		GameScene.Run (2f);
+
+		Assert.Empty (Engine.Errors);
+		Assert.Equal (new[] { 1, 3, 4 }, Game.GetAllPlayers ().Select (p => p.userID));
+		Assert.All (Game.GetAllPlayers (), p => Assert.Equal (7, p.GetCards ().Count));
+		Assert.Equal (new[] { 1, 3, 4 }, PhotonTestServer.RaisedEvents.Where (e => e.Code == (byte)Code.DISTRIBUTEFIRST7CARD).Select (e => ((int[])e.Content) [0]).Distinct ().OrderBy (id => id));
+	}
+
 	[Theory]
 	[InlineData ("home", false)]
 	[InlineData ("connecting", true)]
