@@ -110,11 +110,14 @@ static class Program
 		case "back":
 			Engine.PressKey (KeyCode.Escape);
 			break;
+		case "pause":
+			Engine.ApplicationPause (bool.Parse (line));
+			break;
 		case "wait":
 			Engine.Run (float.Parse (line, CultureInfo.InvariantCulture));
 			return;
 		default:
-			throw new ArgumentException ("unknown command '" + command + "' (click, toggle, type, tap, back, wait)");
+			throw new ArgumentException ("unknown command '" + command + "' (click, toggle, type, tap, back, pause, wait)");
 		}
 		Engine.Run (Settle);
 	}
