@@ -378,7 +378,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
         }
     }
 
-    public override void OnPhotonRandomJoinFailed(object[] codeAndMsg)
+    public override void OnPhotonRandomJoinFailed()
 	{
         RoomOptions options = new RoomOptions();
         options.CustomRoomPropertiesForLobby = new string[]{"fake"};

@@ -9,7 +9,7 @@ namespace Photon
 		public virtual void OnConnectionFail(DisconnectCause cause) { }
 		public virtual void OnPhotonCreateRoomFailed(object[] codeAndMsg) { }
 		public virtual void OnPhotonJoinRoomFailed(object[] codeAndMsg) { }
-		public virtual void OnPhotonRandomJoinFailed(object[] codeAndMsg) { }
+		public virtual void OnPhotonRandomJoinFailed() { }
 		public virtual void OnCreatedRoom() { }
 		public virtual void OnJoinedRoom() { }
 		public virtual void OnLeftRoom() { }
