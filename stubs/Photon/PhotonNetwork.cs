@@ -211,7 +211,7 @@ public static class PhotonNetwork
 	{
 		if (state != ClientState.Disconnected)
 		{
-			Debug.LogWarning("ConnectUsingSettings() failed. Can only connect while disconnected.");
+			Debug.LogWarning("Already connected.");
 			return false;
 		}
 		state = ClientState.Connecting;
@@ -240,7 +240,7 @@ public static class PhotonNetwork
 	{
 		if (state != ClientState.OnMaster)
 		{
-			Debug.LogError("JoinRandomRoom failed. Client is not on Master Server or not yet ready.");
+			Debug.LogError("Not ready to join a room.");
 			return false;
 		}
 		state = ClientState.Joining;
@@ -253,7 +253,7 @@ public static class PhotonNetwork
 			if (found == null)
 			{
 				state = ClientState.OnMaster;
-				Send(b => b.OnPhotonRandomJoinFailed(new object[] { (short)32760, "No match found" }));
+				Send(b => b.OnPhotonRandomJoinFailed());
 			}
 			else
 			{
@@ -283,31 +283,17 @@ public static class PhotonNetwork
 	{
 		if (state != ClientState.OnMaster)
 		{
-			Debug.LogError("JoinRoom failed. Client is not on Master Server or not yet ready.");
+			Debug.LogError("Not ready to join a room.");
 			return false;
 		}
 		state = ClientState.Joining;
 		Schedule(delegate
 		{
 			Room found = rooms.FirstOrDefault(r => r.Name == roomName);
-			object[] failure = null;
-			if (found == null)
-			{
-				failure = new object[] { (short)32758, "Game does not exist" };
-			}
-			else if (!found.IsOpen)
-			{
-				failure = new object[] { (short)32764, "Game closed" };
-			}
-			else if (found.MaxPlayers > 0 && found.PlayerCount >= found.MaxPlayers)
-			{
-				failure = new object[] { (short)32765, "Game full" };
-			}
-
-			if (failure != null)
+			if (found == null || !found.IsOpen || (found.MaxPlayers > 0 && found.PlayerCount >= found.MaxPlayers))
 			{
 				state = ClientState.OnMaster;
-				Send(b => b.OnPhotonJoinRoomFailed(failure));
+				Send(b => b.OnPhotonJoinRoomFailed(null));
 			}
 			else
 			{
@@ -321,7 +307,7 @@ public static class PhotonNetwork
 	{
 		if (state != ClientState.OnMaster)
 		{
-			Debug.LogError("CreateRoom failed. Client is not on Master Server or not yet ready.");
+			Debug.LogError("Not ready to create a room.");
 			return false;
 		}
 		state = ClientState.Joining;
@@ -332,7 +318,7 @@ public static class PhotonNetwork
 			if (rooms.Any(r => r.Name == name))
 			{
 				state = ClientState.OnMaster;
-				Send(b => b.OnPhotonCreateRoomFailed(new object[] { (short)32766, "A game with the specified id already exist." }));
+				Send(b => b.OnPhotonCreateRoomFailed(null));
 				return;
 			}
 			Room created = new Room(name, options.MaxPlayers, options.IsOpen, options.IsVisible, options.CustomRoomProperties, options.CustomRoomPropertiesForLobby);
@@ -359,7 +345,7 @@ public static class PhotonNetwork
 	{
 		if (state != ClientState.Joined)
 		{
-			Debug.LogWarning("PhotonNetwork.LeaveRoom() failed. Not in a room.");
+			Debug.LogWarning("Not in a room to leave.");
 			return false;
 		}
 		state = ClientState.Leaving;
@@ -390,9 +376,9 @@ public static class PhotonNetwork
 	/// <summary>Sends the event to the room's other players: the stand-in keeps it (PhotonTestServer.RaisedEvents).</summary>
 	public static bool RaiseEvent(byte eventCode, object eventContent, bool sendReliable, RaiseEventOptions options)
 	{
-		if (!inRoom || eventCode >= 200)
+		if (!inRoom)
 		{
-			Debug.LogWarning("RaiseEvent() failed. Your event is not being sent! Check if you are in a Room and the eventCode must be less than 200.");
+			Debug.LogWarning("Not in a room: event not sent.");
 			return false;
 		}
 		object sent = eventContent is Array ? ((Array)eventContent).Clone() : eventContent;
