@@ -87,7 +87,7 @@ public class ShopTests
 		const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
 		var product = (Product)Activator.CreateInstance (typeof (Product), hidden, null,
 			new object[] { new ProductDefinition (ResourcesManager.Instance.shopItems [2].id, ProductType.Consumable) }, null);
-		typeof (Product).GetProperty ("receipt").SetValue (product, "{\"Store\":\"GooglePlay\",\"TransactionID\":\"forged.1\"}");
+		typeof (Product).GetProperty ("receipt").SetValue (product, "forged-token");
 		var args = (PurchaseEventArgs)Activator.CreateInstance (typeof (PurchaseEventArgs), hidden, null, new object[] { product }, null);
 
 		Assert.Equal (PurchaseProcessingResult.Complete, Purchaser.Instance.ProcessPurchase (args));

@@ -49,12 +49,12 @@ namespace UnityEngine.Purchasing.Security
 
 		public IPurchaseReceipt[] Validate(string unityIAPReceipt)
 		{
-			IssuedReceipt issued = IssuedReceipts.Find(unityIAPReceipt);
-			if (issued == null)
+			string app = IssuedReceipts.AppOf(unityIAPReceipt);
+			if (app == null)
 			{
 				throw new IAPSecurityException("Receipt was not issued by the store.");
 			}
-			if (issued.PackageName != appBundleId || issued.PackageName != Application.identifier)
+			if (app != appBundleId || app != Application.identifier)
 			{
 				throw new IAPSecurityException("Receipt was issued for another application.");
 			}
@@ -62,46 +62,27 @@ namespace UnityEngine.Purchasing.Security
 		}
 	}
 
-	internal class IssuedReceipt
-	{
-		public string Receipt;
-		public string TransactionId;
-		public string PackageName;
-		public DateTime PurchaseDate;
-	}
-
-	/// <summary>The receipts the store stand-in issued, by their exact text.</summary>
+	/// <summary>The receipts the store stand-in issued: an unguessable token each, with the app it was issued for.</summary>
 	internal static class IssuedReceipts
 	{
-		static readonly Dictionary<string, IssuedReceipt> issued = new Dictionary<string, IssuedReceipt>();
-		static int lastTransaction;
+		static readonly Dictionary<string, string> issued = new Dictionary<string, string>();
 
-		internal static IssuedReceipt Issue(string productId, string packageName)
+		internal static string Issue(string appId)
 		{
-			lastTransaction++;
-			IssuedReceipt receipt = new IssuedReceipt
-			{
-				TransactionId = "standin." + lastTransaction,
-				PackageName = packageName,
-				PurchaseDate = DateTime.UtcNow
-			};
-			receipt.Receipt = "{\"Store\":\"StandInStore\",\"TransactionID\":\"" + receipt.TransactionId
-				+ "\",\"Payload\":\"{\\\"packageName\\\":\\\"" + packageName + "\\\",\\\"productId\\\":\\\"" + productId
-				+ "\\\",\\\"purchaseTime\\\":" + new DateTimeOffset(receipt.PurchaseDate).ToUnixTimeMilliseconds() + "}\"}";
-			issued[receipt.Receipt] = receipt;
-			return receipt;
+			string token = Guid.NewGuid().ToString("N");
+			issued[token] = appId;
+			return token;
 		}
 
-		internal static IssuedReceipt Find(string receipt)
+		internal static string AppOf(string receipt)
 		{
-			IssuedReceipt found;
-			return receipt != null && issued.TryGetValue(receipt, out found) ? found : null;
+			string app;
+			return receipt != null && issued.TryGetValue(receipt, out app) ? app : null;
 		}
 
 		internal static void Clear()
 		{
 			issued.Clear();
-			lastTransaction = 0;
 		}
 	}
 }

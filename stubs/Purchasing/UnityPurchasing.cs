@@ -211,8 +211,7 @@ namespace UnityEngine.Purchasing
 				listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 				return;
 			}
-			Security.IssuedReceipt issued = Security.IssuedReceipts.Issue(product.definition.id, Application.identifier);
-			product.receipt = issued.Receipt;
+			product.receipt = Security.IssuedReceipts.Issue(Application.identifier);
 			listener.ProcessPurchase(new PurchaseEventArgs(product));
 		}
 	}
