@@ -75,7 +75,8 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class InterstitialAd
+	/// <summary>An interstitial or a rewarded video: it loads at once; Show opens it, runs it to its end and closes it at once, and it then needs loading again.</summary>
+	public abstract class FullScreenAd
 	{
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -83,13 +84,9 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdClosed;
 		public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-		bool loaded;
+		protected bool loaded;
 
-		public InterstitialAd(string adUnitId)
-		{
-		}
-
-		public void LoadAd(AdRequest request)
+		protected void Load()
 		{
 			loaded = true;
 			if (OnAdLoaded != null)
@@ -103,7 +100,6 @@ namespace GoogleMobileAds.Api
 			return loaded;
 		}
 
-		/// <summary>Opens and closes the ad at once; an interstitial shows once, then needs loading again.</summary>
 		public void Show()
 		{
 			if (!loaded)
@@ -115,10 +111,28 @@ namespace GoogleMobileAds.Api
 			{
 				OnAdOpening(this, EventArgs.Empty);
 			}
+			Run();
 			if (OnAdClosed != null)
 			{
 				OnAdClosed(this, EventArgs.Empty);
 			}
+		}
+
+		/// <summary>What happens between opening and closing.</summary>
+		protected virtual void Run()
+		{
+		}
+	}
+
+	public class InterstitialAd : FullScreenAd
+	{
+		public InterstitialAd(string adUnitId)
+		{
+		}
+
+		public void LoadAd(AdRequest request)
+		{
+			Load();
 		}
 
 		public void Destroy()
@@ -127,18 +141,12 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class RewardBasedVideoAd
+	public class RewardBasedVideoAd : FullScreenAd
 	{
-		public event EventHandler<EventArgs> OnAdLoaded;
-		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-		public event EventHandler<EventArgs> OnAdOpening;
 		public event EventHandler<EventArgs> OnAdStarted;
 		public event EventHandler<Reward> OnAdRewarded;
-		public event EventHandler<EventArgs> OnAdClosed;
-		public event EventHandler<EventArgs> OnAdLeavingApplication;
 
 		internal static RewardBasedVideoAd instance;
-		bool loaded;
 
 		public static RewardBasedVideoAd Instance
 		{
@@ -151,30 +159,12 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
-			loaded = true;
-			if (OnAdLoaded != null)
-			{
-				OnAdLoaded(this, EventArgs.Empty);
-			}
+			Load();
 		}
 
-		public bool IsLoaded()
+		/// <summary>The video plays to its end: started, then rewarded.</summary>
+		protected override void Run()
 		{
-			return loaded;
-		}
-
-		/// <summary>Plays the video to its end at once (opening, started, rewarded, closed); it then needs loading again.</summary>
-		public void Show()
-		{
-			if (!loaded)
-			{
-				return;
-			}
-			loaded = false;
-			if (OnAdOpening != null)
-			{
-				OnAdOpening(this, EventArgs.Empty);
-			}
 			if (OnAdStarted != null)
 			{
 				OnAdStarted(this, EventArgs.Empty);
@@ -182,10 +172,6 @@ namespace GoogleMobileAds.Api
 			if (OnAdRewarded != null)
 			{
 				OnAdRewarded(this, new Reward());
-			}
-			if (OnAdClosed != null)
-			{
-				OnAdClosed(this, EventArgs.Empty);
 			}
 		}
 	}
