@@ -212,6 +212,29 @@ public class Player : MonoBehaviour
 			}
 		}
 
+		Effect (card, isLocal, null);
+	}
+
+	//Online: the card a remote player played (MOVE)
+	public void OtherUseCard (int code, int color)
+	{
+		UnoCard card = cards.Find (c => c.cardCode == code);
+		if (card == null)
+		{
+			return;
+		}
+
+		Discard (card);
+		Effect (card, false, (UnoCard.CardColor)color);
+	}
+
+	//What the card on the table does next: a local card opens the colour board, a computer player's
+	//wild takes its most held colour; a remote card (remoteColor) comes with its colour, and the cards
+	//it makes the next seat draw come in messages of their own
+	private void Effect (UnoCard card, bool isLocal, UnoCard.CardColor? remoteColor)
+	{
+		GameManager gameManager = GameManager.Instance;
+
 		switch (card.cardType)
 		{
 		case UnoCard.CardType.SKIP:
@@ -221,7 +244,14 @@ public class Player : MonoBehaviour
 			gameManager.Reverse ();
 			break;
 		case UnoCard.CardType.DRAW2:
-			gameManager.Draw2 ();
+			if (remoteColor == null)
+			{
+				gameManager.Draw2 ();
+			}
+			else
+			{
+				gameManager.Draw2Other ();
+			}
 			break;
 		case UnoCard.CardType.WILD:
 			if (isLocal)
@@ -230,7 +260,7 @@ public class Player : MonoBehaviour
 			}
 			else
 			{
-				gameManager.WildOther (MostColor ());
+				gameManager.WildOther (remoteColor ?? MostColor ());
 			}
 			break;
 		case UnoCard.CardType.WILDDRAW4:
@@ -238,46 +268,14 @@ public class Player : MonoBehaviour
 			{
 				gameManager.WildDraw4 ();
 			}
-			else
+			else if (remoteColor == null)
 			{
 				gameManager.WildDraw4Other ((int)MostColor ());
 			}
-			break;
-		default:
-			gameManager.NextPlayer ();
-			break;
-		}
-	}
-
-	//Online: the card a remote player played (MOVE)
-	public void OtherUseCard (int code, int color)
-	{
-		GameManager gameManager = GameManager.Instance;
-
-		UnoCard card = cards.Find (c => c.cardCode == code);
-		if (card == null)
-		{
-			return;
-		}
-
-		Discard (card);
-
-		switch (card.cardType)
-		{
-		case UnoCard.CardType.SKIP:
-			gameManager.SkipPlayer ();
-			break;
-		case UnoCard.CardType.REVERSE:
-			gameManager.Reverse ();
-			break;
-		case UnoCard.CardType.DRAW2:
-			gameManager.Draw2Other ();
-			break;
-		case UnoCard.CardType.WILD:
-			gameManager.WildOther ((UnoCard.CardColor)color);
-			break;
-		case UnoCard.CardType.WILDDRAW4:
-			gameManager.WildDraw4Other ((UnoCard.CardColor)color);
+			else
+			{
+				gameManager.WildDraw4Other (remoteColor.Value);
+			}
 			break;
 		default:
 			gameManager.NextPlayer ();
