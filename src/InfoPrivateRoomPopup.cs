@@ -11,10 +11,8 @@ public class InfoPrivateRoomPopup : Popup<InfoPrivateRoomPopup> {
 
 	string code;
 
-	void Update () {
-		if(firstChild.activeInHierarchy && Input.GetKeyUp(KeyCode.Escape) && Application.platform == RuntimePlatform.Android){
-			Hide();
-		}
+	protected override void Back(){
+		Hide();
 	}
 
 	public void Show(string code){

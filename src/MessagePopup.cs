@@ -13,10 +13,8 @@ public class MessagePopup : Popup<MessagePopup> {
 
 	System.Action callback;
 
-	void Update () {
-		if(firstChild.activeInHierarchy && Input.GetKeyUp(KeyCode.Escape) && Application.platform == RuntimePlatform.Android){
-			OK();
-		}
+	protected override void Back(){
+		OK();
 	}
 
 	/// <summary>

@@ -17,6 +17,21 @@ public class Popup<T> : Singleton<T> where T : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// The Android back key runs Back while the popup is shown.
+	/// </summary>
+	protected virtual void Update () {
+		if(firstChild.activeInHierarchy && Input.GetKeyUp(KeyCode.Escape) && Application.platform == RuntimePlatform.Android){
+			Back();
+		}
+	}
+
+	/// <summary>
+	/// What the back key does; by default nothing.
+	/// </summary>
+	protected virtual void Back(){
+	}
+
+	/// <summary>
 	/// Scale is sin(t) * 1.18 as t goes from 0 to 2.2 at 7 units per second: it overshoots, then
 	/// settles, as in the other popups.
 	/// </summary>

@@ -10,10 +10,8 @@ public class PrivateRoomPopup : Popup<PrivateRoomPopup> {
 
 	public InputField codeInputField;
 
-	void Update () {
-		if(firstChild.activeInHierarchy && Input.GetKeyUp(KeyCode.Escape) && Application.platform == RuntimePlatform.Android){
-			Hide();
-		}
+	protected override void Back(){
+		Hide();
 	}
 
 	public void Show(){

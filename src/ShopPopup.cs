@@ -29,10 +29,8 @@ public class ShopPopup : Popup<ShopPopup> {
 		}
 	}
 
-	void Update () {
-		if(firstChild.activeInHierarchy && Input.GetKeyUp(KeyCode.Escape) && Application.platform == RuntimePlatform.Android){
-			Hide();
-		}
+	protected override void Back(){
+		Hide();
 	}
 
 	/// <summary>

@@ -19,7 +19,7 @@ public class WaitingPopup : Popup<WaitingPopup> {
 	/// <summary>
 	/// No back key here: the game screen below it answers back with QuitGamePopup.
 	/// </summary>
-	void Update () {
+	protected override void Update () {
 		if(firstChild.activeInHierarchy && !Singleton<RefreshPopup>.Instance.IsShowing()){
 			fWaitTimer -= Time.deltaTime;
 			if(fWaitTimer <= 0){
