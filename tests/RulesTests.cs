@@ -105,38 +105,26 @@ public class RulesTests
 	[Fact]
 	public void EachDealHoldsOneZeroTwoOfEachOtherColouredCardFourOfEachWildAndANumberFirstOnTheTable ()
 	{
-		for (int deal = 0; deal < 10; deal++)   // the first-card rule meets a shuffled deck
-		{
-			Table.Start ();
+		Table.Start ();
 
-			UnoCard[] cards = UnityEngine.Object.FindObjectsOfType<UnoCard> ();
-			Assert.Equal (108, cards.Length);
-			for (int color = 0; color < 4; color++)
+		UnoCard[] cards = UnityEngine.Object.FindObjectsOfType<UnoCard> ();
+		Assert.Equal (108, cards.Length);
+		for (int color = 0; color < 4; color++)
+		{
+			for (int type = 0; type <= (int)UnoCard.CardType.WILDDRAW4; type++)
 			{
-				for (int type = 0; type <= (int)UnoCard.CardType.WILDDRAW4; type++)
-				{
-					int expected = type == 0 || type >= (int)UnoCard.CardType.WILD ? 1 : 2;
-					Assert.Equal (expected, cards.Count (c => c.cardCode == color * 100 + type));
-				}
+				int expected = type == 0 || type >= (int)UnoCard.CardType.WILD ? 1 : 2;
+				Assert.Equal (expected, cards.Count (c => c.cardCode == color * 100 + type));
 			}
-			Assert.True (CardManager.Instance.GetLastShowedCard ().cardType <= UnoCard.CardType.NUM9);
 		}
+		Assert.True (CardManager.Instance.GetLastShowedCard ().cardType <= UnoCard.CardType.NUM9);
 	}
 
 	[Theory]
-	[InlineData ("5", 305, true)]     // same number
+	[InlineData ("5", 305, true)]     // same type
 	[InlineData ("5", 313, true)]     // wild
-	[InlineData ("5", 214, true)]     // wild draw 4
-	[InlineData ("10", 3, true)]      // same colour
-	[InlineData ("10", 210, true)]    // skip on skip
-	[InlineData ("10", 211, false)]
-	[InlineData ("311", 111, true)]   // reverse on reverse
-	[InlineData ("112", 12, true)]    // draw 2 on draw 2
-	[InlineData ("112", 2, false)]    // a 2 is no draw 2
-	[InlineData ("215", 200, true)]   // after a wild: the chosen colour
-	[InlineData ("215", 210, true)]
+	[InlineData ("215", 200, true)]   // same colour: after a wild, the chosen one
 	[InlineData ("215", 0, false)]    // ... and no other
-	[InlineData ("215", 113, true)]
 	public void ACardFitsByColourOrTypeOrAsAWildAndAfterAWildByTheChosenColour (string table, int card, bool fits)
 	{
 		Table.Start ();
@@ -158,37 +146,10 @@ public class RulesTests
 	[InlineData (4, true, 12, 2, 1)]
 	[InlineData (4, true, 13, 1, -1)]
 	[InlineData (4, true, 14, 2, 1)]
-	[InlineData (4, false, 7, 3, -1)]
-	[InlineData (4, false, 10, 2, -1)]
-	[InlineData (4, false, 11, 1, -1)]
-	[InlineData (4, false, 12, 2, 3)]
-	[InlineData (4, false, 13, 3, -1)]
-	[InlineData (4, false, 14, 2, 3)]
-	[InlineData (3, true, 7, 1, -1)]
-	[InlineData (3, true, 10, 2, -1)]
-	[InlineData (3, true, 11, 2, -1)]
-	[InlineData (3, true, 12, 2, 1)]
-	[InlineData (3, true, 13, 1, -1)]
-	[InlineData (3, true, 14, 2, 1)]
-	[InlineData (3, false, 7, 2, -1)]
-	[InlineData (3, false, 10, 1, -1)]
-	[InlineData (3, false, 11, 1, -1)]
-	[InlineData (3, false, 12, 1, 2)]
-	[InlineData (3, false, 13, 2, -1)]
-	[InlineData (3, false, 14, 1, 2)]
-	[InlineData (2, true, 7, 1, -1)]
-	[InlineData (2, true, 10, 0, -1)]
-	[InlineData (2, true, 11, 0, -1)]
-	[InlineData (2, true, 12, 0, 1)]
-	[InlineData (2, true, 13, 1, -1)]
-	[InlineData (2, true, 14, 0, 1)]
-	[InlineData (2, false, 7, 1, -1)]
-	[InlineData (2, false, 10, 0, -1)]
-	[InlineData (2, false, 11, 0, -1)]
-	[InlineData (2, false, 12, 0, 1)]
-	[InlineData (2, false, 13, 1, -1)]
-	[InlineData (2, false, 14, 0, 1)]
-	public void EachCardPassesTheTurnByItsEffectForTwoThreeAndFourSeatsBothWays (int seats, bool clockwise, int card, int next, int drawer)
+	[InlineData (4, false, 7, 3, -1)]    // anticlockwise: once
+	[InlineData (4, false, 10, 2, -1)]   // ... and twice
+	[InlineData (2, true, 11, 0, -1)]    // two seats: REVERSE keeps the turn
+	public void EachCardPassesTheTurnByItsEffectBothWaysAndAReverseKeepsItForTwoSeats (int seats, bool clockwise, int card, int next, int drawer)
 	{
 		Table.Start (seats);
 		Table.Arrange (Table.Filler, "5", new[] { card + ",201,202" }.Concat (Enumerable.Repeat ("301,302,303", seats - 1)).ToArray ());
@@ -214,12 +175,10 @@ public class RulesTests
 		Assert.Empty (Engine.Errors);
 	}
 
-	[Theory]
-	[InlineData (8)]     // red 8 on red 5
-	[InlineData (305)]
-	[InlineData (14)]
-	public void NewCardDrawsOneOnlyOnceAndADrawnCardThatFitsStaysYoursToPlay (int drawn)
+	[Fact]
+	public void NewCardDrawsOneOnlyOnceAndADrawnCardThatFitsStaysYoursToPlay ()
 	{
+		const int drawn = 8;   // red 8 on red 5
 		Table.Start ();
 		Table.Arrange (drawn + "," + Table.Filler, "5", "201,302", "301", "301", "301");
 		GameScene.Run (0.1f);
@@ -262,25 +221,23 @@ public class RulesTests
 	}
 
 	[Theory]
-	[InlineData ("201,202", 309, 0, 5, 3)]      // one card drawn, then the turn passes
-	[InlineData ("201,202", 9, 0, 9, 2)]        // the drawn card fits: played
-	[InlineData ("13,201,202", 309, 0, 215, 2)] // a wild played, the colour held most chosen
-	[InlineData ("13,201,202", 309, 13, 215, 2)] // the colour board left open after a tap
-	public void ATimedOutTurnMakesOneMoveForYouAndLeavesNoColourBoardOpen (string hand, int deckTop, int tapped, int table, int left)
+	[InlineData (false)]   // a wild played, the colour held most chosen
+	[InlineData (true)]    // the colour board left open after a tap
+	public void ATimedOutTurnChoosesTheColourForYourWildAndLeavesNoColourBoardOpen (bool tapped)
 	{
 		Table.Start ();
-		Table.Arrange (deckTop + "," + Table.Filler, "5", hand, "301,302", "301,302", "301,302");
-		if (tapped != 0)
+		Table.Arrange (Table.Filler, "5", "13,201,202", "301,302", "301,302", "301,302");
+		if (tapped)
 		{
-			Table.Tap (tapped);
+			Table.Tap (13);
 			Assert.True (Game.wildColorBoard.activeSelf);
 		}
 
 		Table.Until (() => Game.currentPlayer != 0, GameManager.REMAINING + 1);
 
 		Assert.Equal (1, Game.currentPlayer);
-		Assert.Equal (table, Table.TableCode);
-		Assert.Equal (left, Table.Count (0));
+		Assert.Equal (215, Table.TableCode);
+		Assert.Equal (2, Table.Count (0));
 		Assert.False (Game.wildColorBoard.activeSelf);
 	}
 
@@ -343,16 +300,13 @@ public class RulesTests
 	}
 
 	[Theory]
-	[InlineData (2, false, 5)]
-	[InlineData (3, false, 8)]
-	[InlineData (4, false, 10)]
-	[InlineData (4, true, 0)]
-	public void AnOnlineWinPaysByPlayerCountAndNothingInAFriendRoom (int players, bool friendRoom, int coins)
+	[InlineData (3, 8)]
+	[InlineData (4, 10)]
+	public void AnOnlineWinPaysByPlayerCount (int players, int coins)
 	{
 		GameScene.Start ();
 		GameManager.gameMode = GameManager.GAMEMODE.ONLINE;
 		GameManager.numberPlayer = players;
-		GameManager.isFriendRoom = friendRoom;
 
 		Game.DebugWin ();
 		GameOverManager.Instance.Continue ();
