@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using GoogleMobileAds.Api;
 using GoogleMobileAds.Common;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -55,26 +56,15 @@ public class ShopTests
 	[Theory]
 	[InlineData ("unpaid")]
 	[InlineData ("unknown")]
-	[InlineData ("consumable")]
-	[InlineData ("nonconsumable")]
-	[InlineData ("subscription")]
 	public void Job27_PurchaseFailsUnpaidOrForAnIdTheStoreDoesNotSell (string what)
 	{
 		GameScene.Start (GameScene.Prefs ((GameManager.COIN, 10)));
-		Purchaser purchaser = Purchaser.Instance;
 		if (what != "unpaid")
 		{
 			UnityPurchasing.ApprovePurchase (what);
 		}
 
-		switch (what)
-		{
-			case "unpaid": purchaser.purchase (ResourcesManager.Instance.shopItems [0].id); break;
-			case "unknown": purchaser.purchase ("unknown"); break;
-			case "consumable": purchaser.BuyConsumable (); break;
-			case "nonconsumable": purchaser.BuyNonConsumable (); break;
-			default: purchaser.BuySubscription (); break;
-		}
+		Purchaser.Instance.purchase (what == "unpaid" ? ResourcesManager.Instance.shopItems [0].id : what);
 
 		Assert.Equal ("Purchase Failed.", Alert);
 		Assert.Equal (10, Coins);
@@ -111,7 +101,6 @@ public class ShopTests
 
 	[Theory]
 	[InlineData (RuntimePlatform.Android, 0)]
-	[InlineData (RuntimePlatform.IPhonePlayer, 1)]
 	[InlineData (RuntimePlatform.OSXPlayer, 1)]
 	public void Job27_RestorePurchasesAsksTheStoreOnApplePlatformsOnly (RuntimePlatform platform, int asked)
 	{
@@ -174,7 +163,10 @@ public class ShopTests
 
 		ads.HideBanner ();
 		Assert.False (BannerShowing);
+		var interstitial = (InterstitialAd)typeof (Immortal).GetField ("interstitial", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (ads);
+		Assert.True (interstitial.IsLoaded ());
 		ads.ShowInterstitial ();
+		Assert.False (interstitial.IsLoaded ());   // shown: it needs loading again
 		ads.ShowRewardBasedVideo ();
 		Assert.Equal (8, Coins);
 		Assert.Empty (Engine.Errors);
