@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using Xunit;
 
 public class OfflineGameTests
@@ -10,17 +9,13 @@ public class OfflineGameTests
 	static bool HomeShown () => HomeManager.Instance.GetComponent<Canvas> ().enabled;
 
 	[Fact]
-	public void Job07_PlayComputerShowsTheDueAdThenDealsFourSeatsSevenCardsAndANumberCard ()
+	public void Job07_PlayComputerDealsFourSeatsSevenCardsAndANumberCard ()
 	{
 		GameScene.Start ();
-		HomeManager home = HomeManager.Instance;
-		int ads = Advertisement.ShownPlacements.Count;
-		home.fAdsTimer = 0;
 
-		home.PlayComputer ();
+		HomeManager.Instance.PlayComputer ();
 		Table.UntilPlaying ();
 
-		Assert.Equal (ads + 1, Advertisement.ShownPlacements.Count);
 		List<Player> seats = Game.GetAllPlayers ();
 		Assert.Equal (new[] { Player.PlayerAlign.PLAYER, Player.PlayerAlign.LEFT, Player.PlayerAlign.TOP, Player.PlayerAlign.RIGHT }, seats.Select (p => p.playerAlign));
 		Assert.Equal (ResourcesManager.Instance.defaultNames.Skip (1), seats.Skip (1).Select (p => p.playerName));

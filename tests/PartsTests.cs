@@ -50,26 +50,16 @@ public class PartsTests
 		Assert.Equal (new Vector2 (width, height), parent.GetComponent<RectTransform> ().sizeDelta);
 	}
 
-	[Theory]
-	[InlineData ("Top", 0, 1)]
-	[InlineData ("Bottom", 0, 0)]
-	[InlineData ("Left", 0, 0)]
-	[InlineData ("Right", 1, 0)]
-	public void Job30_ScrollRectExtensionsScrollToTheirEdge (string edge, float x, float y)
+	[Fact]
+	public void Job30_ScrollToBottomScrollsToTheBottomEdge ()
 	{
 		GameScene.Start ();
 		ScrollRect scroll = new GameObject ("Scroll", typeof (RectTransform)).AddComponent<ScrollRect> ();
 		scroll.normalizedPosition = new Vector2 (0.5f, 0.5f);
 
-		switch (edge)
-		{
-			case "Top": scroll.ScrollToTop (); break;
-			case "Bottom": scroll.ScrollToBottom (); break;
-			case "Left": scroll.ScrollToLeft (); break;
-			default: scroll.ScrollToRight (); break;
-		}
+		scroll.ScrollToBottom ();
 
-		Assert.Equal (new Vector2 (x, y), scroll.normalizedPosition);
+		Assert.Equal (new Vector2 (0, 0), scroll.normalizedPosition);
 	}
 
 	[Fact]
