@@ -10,22 +10,14 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void Job01_StartShowsHomeWithGuestNameAndSavedCoins ()
+	public void Job01_StartShowsHomeWithGuestNameSavedCoinsAndSettingsAndStartsAdsFacebookAndStore ()
 	{
-		GameScene.Start (GameScene.Prefs ((GameManager.COIN, 42)));
-
-		Assert.StartsWith ("Guest-", HomeManager.Instance.playernameText.text);
-		Assert.Equal ("42", HomeManager.Instance.coinText.text);
-		Assert.True (PhotonNetwork.connected);
-		Assert.Empty (Engine.Errors);
-	}
-
-	[Fact]
-	public void Job01_StartFollowsSavedSettingsAndStartsAdsFacebookAndStore ()
-	{
-		GameScene.Start (GameScene.Prefs (("MusicOn", 0), ("SoundOn", 1), (GameManager.AVATAR, 1)));
+		GameScene.Start (GameScene.Prefs ((GameManager.COIN, 42), ("MusicOn", 0), ("SoundOn", 1), (GameManager.AVATAR, 1)));
 		HomeManager home = HomeManager.Instance;
 
+		Assert.StartsWith ("Guest-", home.playernameText.text);
+		Assert.Equal ("42", home.coinText.text);
+		Assert.True (PhotonNetwork.connected);
 		Assert.Same (ResourcesManager.Instance.defaultAvatars [1].icon, home.avatarImage.sprite);
 		Assert.True (home.musicOffButton.activeSelf && !home.musicOnButton.activeSelf);
 		Assert.True (home.soundOnButton.activeSelf && !home.soundOffButton.activeSelf);
