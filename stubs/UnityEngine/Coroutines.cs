@@ -1,13 +1,6 @@
 // Stands in for Unity's coroutine yield instructions (the waiting is done by Engine's frame loop).
 namespace UnityEngine
 {
-	/// <summary>What StartCoroutine returns; yielding it waits until that coroutine ends.</summary>
-	public sealed class Coroutine
-	{
-		internal readonly Engine.CoroutineState m_State;
-		internal Coroutine(Engine.CoroutineState state) { m_State = state; }
-	}
-
 	/// <summary>Waits this many seconds of game time (scaled by Time.timeScale).</summary>
 	public sealed class WaitForSeconds
 	{

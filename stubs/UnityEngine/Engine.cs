@@ -209,18 +209,14 @@ namespace UnityEngine
 		{
 			MethodInfo m = FindMessage(b.GetType(), message, args.Length);
 			if (m == null) return;
-			object result;
 			try
 			{
-				result = m.Invoke(b, args.Length == 0 ? null : args);
+				m.Invoke(b, args.Length == 0 ? null : args);
 			}
 			catch (TargetInvocationException e)
 			{
 				Debug.LogException(e.InnerException ?? e);
-				return;
 			}
-			if (result is IEnumerator routine && message == "Start")
-				StartCoroutine(b, routine);
 		}
 
 		// ==== coroutines ====
@@ -228,32 +224,28 @@ namespace UnityEngine
 		internal sealed class CoroutineState
 		{
 			public MonoBehaviour Owner;
-			public Coroutine Handle;
-			public readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
+			public IEnumerator Routine;
 			public object Wait;
 			public int YieldFrame;
 			public double WaitUntil;
 			public bool Done;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null)
 			{
-				Debug.LogError("Coroutine couldn't be started because the routine is null!");
-				return null;
+				Debug.LogError("StartCoroutine got no routine");
+				return;
 			}
 			if (owner.m_Destroyed || !owner.gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
-				return null;
+				Debug.LogError("StartCoroutine on " + owner.name + ", which is not active");
+				return;
 			}
-			var s = new CoroutineState { Owner = owner };
-			s.Handle = new Coroutine(s);
-			s.Stack.Push(routine);
+			var s = new CoroutineState { Owner = owner, Routine = routine };
 			s_Coroutines.Add(s);
 			Step(s);
-			return s.Handle;
 		}
 
 		internal static void StopCoroutines(MonoBehaviour owner)
@@ -263,65 +255,34 @@ namespace UnityEngine
 					s.Done = true;
 		}
 
-		/// <summary>Runs the coroutine to its next yield (a yielded IEnumerator runs nested, at once).</summary>
+		/// <summary>Runs the coroutine to its next yield and notes what it waits for.</summary>
 		static void Step(CoroutineState s)
 		{
-			while (true)
+			bool moved;
+			try
 			{
-				IEnumerator top = s.Stack.Peek();
-				bool moved;
-				try
-				{
-					moved = top.MoveNext();
-				}
-				catch (Exception e)
-				{
-					Debug.LogException(e);
-					s.Done = true;
-					return;
-				}
-				if (s.Done) return;
-				if (!moved)
-				{
-					s.Stack.Pop();
-					if (s.Stack.Count == 0) { Finish(s); return; }
-					continue;
-				}
-				object y = top.Current;
-				if (y is IEnumerator nested)
-				{
-					s.Stack.Push(nested);
-					continue;
-				}
-				if (y is Coroutine c && c.m_State.Done) continue;
-				s.Wait = y;
-				s.YieldFrame = Time.frameCount;
-				if (y is WaitForSeconds w) s.WaitUntil = Time.s_Time + w.m_Seconds;
+				moved = s.Routine.MoveNext();
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+				s.Done = true;
 				return;
 			}
-		}
-
-		/// <summary>Ends the coroutine and resumes at once those that waited for it.</summary>
-		static void Finish(CoroutineState s)
-		{
-			s.Done = true;
-			foreach (CoroutineState w in s_Coroutines.ToArray())
-				if (!w.Done && w.Wait is Coroutine c && ReferenceEquals(c.m_State, s)
-					&& !w.Owner.m_Destroyed && w.Owner.gameObject.activeInHierarchy)
-					Step(w);
+			if (s.Done || !moved) { s.Done = true; return; }
+			s.Wait = s.Routine.Current;
+			s.YieldFrame = Time.frameCount;
+			if (s.Wait is WaitForSeconds w) s.WaitUntil = Time.s_Time + w.m_Seconds;
 		}
 
 		static bool IsReady(CoroutineState s)
 		{
-			bool nextFrame = Time.frameCount > s.YieldFrame;
+			if (Time.frameCount <= s.YieldFrame) return false;
 			switch (s.Wait)
 			{
-				case Coroutine c:
-					return c.m_State.Done;
 				case WaitForSeconds _:
-					return nextFrame && Time.s_Time + 1e-5 >= s.WaitUntil;
+					return Time.s_Time + 1e-5 >= s.WaitUntil;
 				case CustomYieldInstruction cy:
-					if (!nextFrame) return false;
 					try
 					{
 						return !cy.keepWaiting;
@@ -333,7 +294,7 @@ namespace UnityEngine
 						return false;
 					}
 				default:
-					return nextFrame;
+					return true;
 			}
 		}
 
@@ -410,32 +371,18 @@ namespace UnityEngine
 
 		// ==== instantiate ====
 
-		internal static Object Clone(Object original)
+		internal static GameObject Clone(GameObject source)
 		{
-			if (original == null)
-				throw new ArgumentException("The Object you want to instantiate is null.");
-
-			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-			if (source == null)
-			{
-				var asset = (Object)Activator.CreateInstance(original.GetType(), true);
-				CopyAllFields(original, asset);
-				asset.name = original.name + "(Clone)";
-				return asset;
-			}
-
 			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			var pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject copy = CloneTree(source, null, map, pairs);
 			foreach (var p in pairs)
 				CopySerialized(p.Key, p.Value, p.Key.GetType(), map, 0);
 			copy.name = source.name + "(Clone)";
-
-			Transform t = copy.transform;
-			t.position = source.transform.position;
+			copy.transform.position = source.transform.position;
 
 			Refresh(copy);
-			return original is GameObject ? copy : map[original];
+			return copy;
 		}
 
 		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
@@ -529,14 +476,6 @@ namespace UnityEngine
 			catch (MissingMethodException) { instance = RuntimeHelpers.GetUninitializedObject(type); }
 			if (value != null) CopySerialized(value, instance, type, map, depth + 1);
 			return instance;
-		}
-
-		static void CopyAllFields(object src, object dst)
-		{
-			for (Type t = src.GetType(); t != null && t != typeof(Object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(FieldFlags))
-					if (!f.IsStatic && !f.IsLiteral)
-						f.SetValue(dst, f.GetValue(src));
 		}
 	}
 }

@@ -177,7 +177,7 @@ namespace UnityEngine
 		internal bool m_Started;
 
 		/// <summary>Runs the routine to its first yield now; the frame loop resumes it.</summary>
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+		public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }
 
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}

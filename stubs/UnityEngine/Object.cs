@@ -47,7 +47,8 @@ namespace UnityEngine
 
 		// ---- Instantiate ----
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
+		/// <summary>A copy of the object and all under it (the scripts copy only GameObject templates).</summary>
+		public static GameObject Instantiate(GameObject original) { return Engine.Clone(original); }
 
 		// ---- Destroy ----
 
