@@ -1,3 +1,5 @@
+using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -9,8 +11,14 @@ public class HomeTests
 	static bool Open (Component popup) => popup.transform.GetChild (0).gameObject.activeSelf;
 	static bool HomeShown () => HomeManager.Instance.GetComponent<Canvas> ().enabled;
 	static AudioSource Source (string tag) => GameObject.FindGameObjectWithTag (tag).GetComponent<AudioSource> ();
-	static void Png (string dir, int width, int height) =>
-		File.WriteAllBytes (Path.Combine (dir, "player_avatar.png"), new Texture2D (width, height).EncodeToPNG ());
+	// The part of a PNG the loader reads: the signature, then the IHDR chunk's length, type, width and height.
+	static void Png (string dir, int width, int height)
+	{
+		byte[] png = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 0, 0, 0, 0, 0 };
+		BinaryPrimitives.WriteInt32BigEndian (png.AsSpan (16), width);
+		BinaryPrimitives.WriteInt32BigEndian (png.AsSpan (20), height);
+		File.WriteAllBytes (Path.Combine (dir, "player_avatar.png"), png);
+	}
 
 	[Fact]
 	public void Job02_SoundAndMusicSwitchAreSavedAndRestoredByServerReadyAndHomeShow ()

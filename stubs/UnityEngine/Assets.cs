@@ -1,7 +1,6 @@
 // Stands in for Unity's assets (Texture2D, Sprite, AudioClip) and WWW (file:// only; no network).
 using System;
 using System.IO;
-using System.IO.Compression;
 using System.Text;
 
 namespace UnityEngine
@@ -29,29 +28,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>A valid PNG of the texture's size (blank, transparent pixels).</summary>
-		public byte[] EncodeToPNG()
-		{
-			int w = Math.Max(1, m_Width), h = Math.Max(1, m_Height);
-			var png = new MemoryStream();
-			png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
-			var ihdr = new byte[13];
-			WriteBigEndian(ihdr, 0, w);
-			WriteBigEndian(ihdr, 4, h);
-			ihdr[8] = 8;  // bit depth
-			ihdr[9] = 6;  // RGBA
-			WriteChunk(png, "IHDR", ihdr);
-			var raw = new MemoryStream();
-			using (var z = new ZLibStream(raw, CompressionLevel.Optimal, true))
-			{
-				var row = new byte[1 + 4 * w];
-				for (int y = 0; y < h; y++) z.Write(row, 0, row.Length);
-			}
-			WriteChunk(png, "IDAT", raw.ToArray());
-			WriteChunk(png, "IEND", new byte[0]);
-			return png.ToArray();
-		}
-
 		internal static bool ReadPngSize(byte[] data, out int width, out int height)
 		{
 			width = height = 0;
@@ -62,31 +38,6 @@ namespace UnityEngine
 			width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
 			height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
 			return true;
-		}
-
-		static void WriteBigEndian(byte[] b, int offset, int v)
-		{
-			b[offset] = (byte)(v >> 24); b[offset + 1] = (byte)(v >> 16); b[offset + 2] = (byte)(v >> 8); b[offset + 3] = (byte)v;
-		}
-
-		static void WriteChunk(Stream s, string type, byte[] data)
-		{
-			var len = new byte[4];
-			WriteBigEndian(len, 0, data.Length);
-			s.Write(len, 0, 4);
-			byte[] typeBytes = Encoding.ASCII.GetBytes(type);
-			s.Write(typeBytes, 0, 4);
-			s.Write(data, 0, data.Length);
-			uint crc = 0xFFFFFFFF;
-			foreach (byte[] part in new[] { typeBytes, data })
-				foreach (byte b in part)
-				{
-					crc ^= b;
-					for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
-				}
-			var c = new byte[4];
-			WriteBigEndian(c, 0, (int)~crc);
-			s.Write(c, 0, 4);
 		}
 	}
 
