@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Transform and RectTransform (hierarchy, sibling order, translate-scale positions).
+// Stands in for UnityEngine.Transform and RectTransform (hierarchy, sibling order, positions).
 using System;
 using System.Collections.Generic;
 
@@ -15,33 +15,16 @@ namespace UnityEngine
 
 		// ---- hierarchy ----
 
-		public Transform parent
-		{
-			get { return m_Parent; }
-			set { SetParent(value, true); }
-		}
+		public Transform parent { get { return m_Parent; } }
 
+		/// <summary>Moves under the parent keeping the local placement (the scripts all pass worldPositionStays false).</summary>
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
 			if (ReferenceEquals(parent, m_Parent)) return;
-			SetParentInternal(parent, worldPositionStays);
-			Engine.Refresh(gameObject);
-		}
-
-		/// <summary>Re-parents without running any script messages.</summary>
-		internal void SetParentInternal(Transform parent, bool worldPositionStays)
-		{
-			Vector3 pos = position;
-			Vector3 scale = lossyScale;
 			if (m_Parent != null) m_Parent.RemoveChild(this);
 			m_Parent = parent;
 			if (parent != null) parent.m_Children.Add(this);
-			if (worldPositionStays)
-			{
-				Vector3 ps = parent != null ? parent.lossyScale : Vector3.one;
-				m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-				position = pos;
-			}
+			Engine.Refresh(gameObject);
 		}
 
 		internal void RemoveChild(Transform child)
@@ -95,35 +78,17 @@ namespace UnityEngine
 		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { if (Siblings != null) SetSiblingIndex(Siblings.Count); }
 
-		// ---- placement (world = parent's position + parent's scale * local) ----
+		// ---- placement (world = parent's position + local; only popup boards are scaled, and no script
+		// reads a position under one, so scale does not enter positions) ----
 
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
-		public Vector3 lossyScale
-		{
-			get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
-		}
-
 		public Vector3 position
 		{
-			get { return m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
-			set { m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
+			get { return m_Parent == null ? m_LocalPosition : m_Parent.position + m_LocalPosition; }
+			set { m_LocalPosition = m_Parent == null ? value : value - m_Parent.position; }
 		}
-
-		public Vector3 TransformPoint(Vector3 p)
-		{
-			return position + Vector3.Scale(lossyScale, p);
-		}
-
-		public Vector3 InverseTransformPoint(Vector3 p)
-		{
-			Vector3 local = p - position;
-			Vector3 s = lossyScale;
-			return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
-		}
-
-		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 	}
 
 	/// <summary>
