@@ -124,14 +124,6 @@ namespace UnityEngine.UI
 
 		public RectTransform content { get { return m_Content; } set { m_Content = value; } }
 
-		public Vector2 normalizedPosition
-		{
-			get { return m_NormalizedPosition; }
-			set
-			{
-				if (m_NormalizedPosition == value) return;
-				m_NormalizedPosition = value;
-			}
-		}
+		public Vector2 normalizedPosition { get { return m_NormalizedPosition; } set { m_NormalizedPosition = value; } }
 	}
 }
