@@ -112,9 +112,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXPlayer = 1,
-		IPhonePlayer = 8,
-		Android = 11,
+		Android, IPhonePlayer, OSXPlayer,
 	}
 
 	public enum TextAnchor
@@ -124,8 +122,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		Return = 13, Escape = 27,
-		KeypadEnter = 271,
+		Escape, Return, KeypadEnter,
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
