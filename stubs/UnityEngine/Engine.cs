@@ -37,7 +37,7 @@ namespace UnityEngine
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static readonly List<CoroutineState> s_Coroutines = new List<CoroutineState>();
-		static readonly List<KeyValuePair<Object, double>> s_PendingDestroy = new List<KeyValuePair<Object, double>>();
+		static readonly List<GameObject> s_PendingDestroy = new List<GameObject>();
 
 		/// <summary>Every live GameObject (active or not), in creation order.</summary>
 		public static IEnumerable<GameObject> Objects { get { return LiveObjects(); } }
@@ -97,15 +97,10 @@ namespace UnityEngine
 			}
 			s_Coroutines.RemoveAll(s => s.Done);
 
-			var due = new List<Object>();
-			s_PendingDestroy.RemoveAll(p =>
-			{
-				if (p.Value > Time.s_Time + 1e-5) return false;
-				due.Add(p.Key);
-				return true;
-			});
-			foreach (Object o in due)
-				DestroyNow(o);
+			GameObject[] due = s_PendingDestroy.ToArray();
+			s_PendingDestroy.Clear();
+			foreach (GameObject g in due)
+				DestroyGameObject(g);
 			s_Behaviours.RemoveAll(b => b.m_Destroyed);
 
 			Input.EndFrame();
@@ -300,19 +295,7 @@ namespace UnityEngine
 
 		// ==== destroy ====
 
-		internal static void ScheduleDestroy(Object o, float t)
-		{
-			s_PendingDestroy.Add(new KeyValuePair<Object, double>(o, Time.s_Time + t));
-		}
-
-		internal static void DestroyNow(Object o)
-		{
-			if (o.m_Destroyed) return;
-			if (o is GameObject g) DestroyGameObject(g);
-			else if (o is Transform) Debug.LogError("Destroying the transform component is not allowed.");
-			else if (o is Component c) DestroyComponent(c);
-			else o.m_Destroyed = true;
-		}
+		internal static void ScheduleDestroy(GameObject g) { s_PendingDestroy.Add(g); }
 
 		static void DestroyGameObject(GameObject g)
 		{
@@ -336,22 +319,6 @@ namespace UnityEngine
 			}
 			if (g.transform.m_Parent != null) g.transform.m_Parent.RemoveChild(g.transform);
 			s_Objects.RemoveAll(o => o.m_Destroyed);
-		}
-
-		static void DestroyComponent(Component c)
-		{
-			if (c is MonoBehaviour b)
-			{
-				if (b.m_EnableCalled) { b.m_EnableCalled = false; Send(b, "OnDisable"); }
-				if (b.m_Awoken) Send(b, "OnDestroy");
-				StopCoroutines(b);
-			}
-			c.m_Destroyed = true;
-			if (c.m_GameObject != null)
-			{
-				int i = c.m_GameObject.m_Components.FindIndex(x => ReferenceEquals(x, c));
-				if (i >= 0) c.m_GameObject.m_Components.RemoveAt(i);
-			}
 		}
 
 		// ==== find ====

@@ -52,9 +52,8 @@ namespace UnityEngine
 
 		// ---- Destroy ----
 
-		/// <summary>Destroys the object at the end of the frame (or t seconds of game time later).</summary>
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { if (IsAlive(obj)) Engine.ScheduleDestroy(obj, t); }
+		/// <summary>Destroys the object and all under it at the end of the frame (the scripts destroy only GameObjects).</summary>
+		public static void Destroy(GameObject obj) { if (IsAlive(obj)) Engine.ScheduleDestroy(obj); }
 
 		/// <summary>There are no scene loads here, so nothing to do.</summary>
 		public static void DontDestroyOnLoad(Object target) { }
