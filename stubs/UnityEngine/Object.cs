@@ -47,13 +47,13 @@ namespace UnityEngine
 
 		// ---- Instantiate ----
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
+		/// <summary>A copy of the object and all under it (the scripts copy only GameObject templates).</summary>
+		public static GameObject Instantiate(GameObject original) { return Engine.Clone(original); }
 
 		// ---- Destroy ----
 
-		/// <summary>Destroys the object at the end of the frame (or t seconds of game time later).</summary>
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { if (IsAlive(obj)) Engine.ScheduleDestroy(obj, t); }
+		/// <summary>Destroys the object and all under it at the end of the frame (the scripts destroy only GameObjects).</summary>
+		public static void Destroy(GameObject obj) { if (IsAlive(obj)) Engine.ScheduleDestroy(obj); }
 
 		/// <summary>There are no scene loads here, so nothing to do.</summary>
 		public static void DontDestroyOnLoad(Object target) { }
