@@ -58,6 +58,7 @@ public class CardManager : MonoBehaviour
     private void OnDestroy()
     {
         instance = null;
+        PhotonNetwork.OnEventCall -= OnEvent;
     }
 
     public IEnumerator DistributeCards(Player player, int number)
@@ -102,7 +103,7 @@ public class CardManager : MonoBehaviour
 
             if (cardDeck.Count == 0)
             {
-                yield break;
+                break;
             }
         }
 
@@ -372,7 +373,7 @@ public class CardManager : MonoBehaviour
 
     public void OtherShowCard(int code)
     {
-        foreach (UnoCard card in cardDeck)
+        foreach (UnoCard card in clampedCards)
         {
             if (card.cardCode == code)
             {

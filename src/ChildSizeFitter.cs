@@ -23,8 +23,15 @@ public class ChildSizeFitter : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        float x = rectTransform.sizeDelta.x;
-        float y = rectTransform.sizeDelta.y;
+        // The offset is added back at the end, so an axis that takes no size keeps its own.
+        float x = rectTransform.sizeDelta.x - offset.x;
+        float y = rectTransform.sizeDelta.y - offset.y;
+
+        if (horizontalFit == Type.MinSize && x + offset.x < minSize.x)
+            x = minSize.x - offset.x;
+
+        if (verticalFit == Type.MinSize && y + offset.y < minSize.y)
+            y = minSize.y - offset.y;
 
         // Sizes are sizeDelta values, not rendered rect sizes.
         if (horizontalFit == Type.PreferredSize)
@@ -37,7 +44,7 @@ public class ChildSizeFitter : MonoBehaviour {
         {
             x = childRectTransform.sizeDelta.x;
             // minSize bounds the final size including offset, so the clamp subtracts offset before
-            // line 52 adds it back; child 80, offset 10, minSize 120 gives x = 110 and a final
+            // the last line adds it back; child 80, offset 10, minSize 120 gives x = 110 and a final
             // width of 120.
             if (x + offset.x < minSize.x)
                 x = minSize.x - offset.x;

@@ -1341,9 +1341,10 @@ public class GameManager : Photon.PunBehaviour
 	{
 		WWW www = new WWW (url);
 		yield return www;
-		if (www.texture)
+		Texture2D texture = www.texture;
+		if (string.IsNullOrEmpty (www.error) && texture)
 		{
-			player.playerAvatar = Sprite.Create (www.texture, new Rect (0, 0, www.texture.width, www.texture.height), new Vector2 (0, 0));
+			player.playerAvatar = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0, 0));
 			if (player.playerAlign == Player.PlayerAlign.LEFT)
 			{
 				leftplayerAvatar.sprite = player.playerAvatar;
@@ -1939,7 +1940,7 @@ public class GameManager : Photon.PunBehaviour
 
 	private void CalculateGameOver ()
 	{
-		List<Player> copyplayers = players;
+		List<Player> copyplayers = new List<Player> (players);
 		List<Sprite> sprites = new List<Sprite> ();
 		List<string> charNames = new List<string> ();
 		bool isWin = false;
@@ -2384,7 +2385,7 @@ public class GameManager : Photon.PunBehaviour
 				playerStars.GetChild(i).gameObject.SetActive(false);
 		}
 
-		ExitGames.Client.Photon.Hashtable hastables = PhotonNetwork.room.CustomProperties;
+		ExitGames.Client.Photon.Hashtable hastables = PhotonNetwork.player.CustomProperties;
 		if (hastables.ContainsKey ("Achievement"))
 		{
 			hastables ["Achievement"] = PlayerPrefs.GetInt (GAMEACHIE, 1).ToString ();

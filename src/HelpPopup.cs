@@ -49,7 +49,10 @@ public class HelpPopup : Singleton<HelpPopup>
 
         // The callback runs at once, while the hide animation is still playing.
         if(callback != null)
+        {
             callback();
+            callback = null;
+        }
     }
 
     IEnumerator ShowEffect()

@@ -233,7 +233,8 @@ public class HomeManager : Singleton<HomeManager>
 
     public void Help()
     {
-        HelpPopup.Instance.Show();
+        HelpPopup.Instance.Show(Show);
+        Hide();
     }
 
     /// <summary>

@@ -83,8 +83,11 @@ public class MainScene : MonoBehaviour
 		Root ("CardManager").AddComponent<CardManager> ().cardPref = cardPref;
 
 		//The screens come before the popups in the scene, but their scripts after, so a popup sees the
-		//back key before the screen that opens one on it does
+		//back key before the screen that opens one on it does; home's script comes first, as no popup
+		//opens on its back key and a popup closing back to it shows it again after it saw the key
 		GameObject home = Root ("HomeManager");
+		home.AddComponent<Canvas> ();
+		HomeManager homeManager = home.AddComponent<HomeManager> ();
 		GameObject online = Root ("OnlineController");
 		GameObject game = Root ("GameManager");
 		GameObject over = Root ("GameOverManager");
@@ -131,8 +134,6 @@ public class MainScene : MonoBehaviour
 		infoPrivateRoom.codeText = Label (board, "Code");
 
 		//Home
-		home.AddComponent<Canvas> ();
-		HomeManager homeManager = home.AddComponent<HomeManager> ();
 		homeManager.title = Picture (home, "Title").gameObject;
 		homeManager.avatarImage = Picture (home, "Avatar");
 		homeManager.playernameText = Label (home, "Name");

@@ -32,6 +32,7 @@ public class MessagePopup : Popup<MessagePopup> {
 
 		if(callback != null){
 			callback();
+			callback = null;
 		}
 	}
 }

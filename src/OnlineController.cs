@@ -462,6 +462,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
     #region Chat
 
     public void Connect(){
+        if (this.chatClient != null) this.chatClient.Disconnect();
         this.chatClient = new ChatClient(this, ConnectionProtocol.Udp);
 		this.chatClient.UseBackgroundWorkerForSending = true;
         this.chatClient.Connect(PhotonNetwork.PhotonServerSettings.ChatAppID, "1.0", new AuthenticationValues(UserName));
@@ -541,6 +542,9 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
             if (GameManager.isAdmin){
                 inputLine = "Admin-VW5vQWRtaW5IZXJl-" + inputLine;
             }
+            else if (inputLine.StartsWith("Admin-VW5vQWRtaW5IZXJl-")){
+                return;
+            }
 
             this.chatClient.PublishMessage(channelName, inputLine);    // you don't HAVE to send a msg to the currently subscribed channel.
 		}
@@ -610,6 +614,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
     public void OnGetMessages(string channelName, string[] senders, object[] messages)
     {
         if(channelName.Equals("UnoWithFriends")){
+            int skipped = 0;
             for (int i = 0; i < messages.Length; i++)
             {
                 GameObject go = Instantiate(textPref) as GameObject;
@@ -627,6 +632,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
                         else
                         {
                             Destroy(go);
+                            skipped++;
                             continue;
                         }
                     }
@@ -638,12 +644,14 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
                         else
                         {
                             Destroy(go);
+                            skipped++;
                             continue;
                         }
                     }
                     else
                     {
                         Destroy(go);
+                        skipped++;
                         continue;
                     }
                 }
@@ -665,7 +673,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
                 worldUnreadMessages = 0;
 
             }else{
-                worldUnreadMessages += messages.Length;
+                worldUnreadMessages += messages.Length - skipped;
             }
 
             SetUnreadMessages(worldUnreadMessages);
@@ -678,7 +686,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
                 Text text = go.GetComponent<Text>();
 
                 if(messages[i].ToString().StartsWith("Admin-VW5vQWRtaW5IZXJl-")){
-                    text.text = "<color=aqua>Administrator: " + messages[i].ToString() + "</color>: ";
+                    text.text = "<color=aqua>Administrator: " + messages[i].ToString().Replace("Admin-VW5vQWRtaW5IZXJl-", string.Empty) + "</color>";
                 }
                 else if (senders[i] == UserName)
                 {

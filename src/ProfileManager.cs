@@ -47,8 +47,9 @@ public class ProfileManager : Popup<ProfileManager> {
 		string url = PlayerPrefs.GetString(GameManager.PLAYERAVATARURL, path);
 		WWW www = new WWW(url);
 		yield return www;
-		if(www.texture){
-			ResourcesManager.Instance.playerDefaultAvatar = ResourcesManager.Instance.fbAvatar = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0,0));
+		Texture2D texture = www.texture;
+		if(string.IsNullOrEmpty(www.error) && texture){
+			ResourcesManager.Instance.playerDefaultAvatar = ResourcesManager.Instance.fbAvatar = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0,0));
 
 			Singleton<HomeManager>.Instance.UpdateAvatar();
 			RefreshAvatar();

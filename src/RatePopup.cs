@@ -35,14 +35,15 @@ public class RatePopup : Singleton<RatePopup> {
 	}
 
 	/// <summary>
-	/// The callback fires immediately, before the hide animation ends, and is not cleared, so every
-	/// later Hide calls it again.
+	/// The callback fires immediately, before the hide animation ends, and only once: a later Hide
+	/// does not call it again.
 	/// </summary>
 	public void Hide(){
 		StartCoroutine(HideEffect());
 
 		if(callback != null){
 			callback();			
+			callback = null;
 		}
 	}
 

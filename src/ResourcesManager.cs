@@ -93,10 +93,11 @@ public class ResourcesManager : MonoBehaviour {
 		string url = PlayerPrefs.GetString(GameManager.PLAYERAVATARURL, path);
 		WWW www = new WWW(url);
 		yield return www;
+		Texture2D texture = www.texture;
 		// Only a texture that loads replaces the avatar; on failure the previous sprite stays.
-		if(www.texture){			
+		if(string.IsNullOrEmpty(www.error) && texture){			
 			// Pivot (0,0) puts the sprite origin at its bottom-left corner.
-			playerDefaultAvatar = fbAvatar = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0,0));
+			playerDefaultAvatar = fbAvatar = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0,0));
 
 			Singleton<HomeManager>.Instance.UpdateAvatar();
 			Singleton<ProfileManager>.Instance.RefreshAvatar();

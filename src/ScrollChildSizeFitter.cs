@@ -7,8 +7,8 @@ using UnityEngine.UI;
 public class ScrollChildSizeFitter : MonoBehaviour
 {
 	/// <summary>
-	/// Only PreferredSize, PreferredMinSize and PreferredClampSize change a size; the other two
-	/// keep the current one.
+	/// PreferredSize, PreferredMinSize and PreferredClampSize take the content's size; MinSize keeps
+	/// the current one but not below minSize, Unconstrained keeps it.
 	/// </summary>
 	private enum Type {Unconstrained, MinSize, PreferredSize, PreferredMinSize, PreferredClampSize}
 
@@ -35,8 +35,19 @@ public class ScrollChildSizeFitter : MonoBehaviour
 
 	void Calculate()
 	{
-		float x = rectTransform.sizeDelta.x;
-		float y = rectTransform.sizeDelta.y;
+		// The offset is added back at the end, so an axis that takes no size keeps its own.
+		float x = rectTransform.sizeDelta.x - offset.x;
+		float y = rectTransform.sizeDelta.y - offset.y;
+
+		if (horizontalFit == Type.MinSize && x + offset.x < minSize.x)
+		{
+			x = minSize.x - offset.x;
+		}
+
+		if (verticalFit == Type.MinSize && y + offset.y < minSize.y)
+		{
+			y = minSize.y - offset.y;
+		}
 
 		// Takes the content size unchanged.
 		if (horizontalFit == Type.PreferredSize)

@@ -76,6 +76,20 @@ public class HomeTests
 		Assert.False (Open (help));
 		Assert.Equal (1, called);
 		Assert.Empty (Engine.Errors);
+
+		// From home, help takes the screen and back only closes it; back on home moves the app back
+		Engine.DeviceCalls.Clear ();
+		HomeManager.Instance.Help ();
+		GameScene.Run (0.5f);
+		Assert.False (HomeShown ());
+		Engine.PressKey (KeyCode.Escape);
+		GameScene.Run (0.5f);
+		Assert.False (Open (help));
+		Assert.True (HomeShown ());
+		Assert.Empty (Engine.DeviceCalls);
+		Engine.PressKey (KeyCode.Escape);
+		GameScene.Run (0.1f);
+		Assert.Equal (new[] { "moveTaskToBack" }, Engine.DeviceCalls);
 	}
 
 	[Fact]

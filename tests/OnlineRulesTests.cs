@@ -319,6 +319,40 @@ public class OnlineRulesTests
 		Assert.Equal ("<color=aqua>Administrator: hello all</color>", Online.Lines (OnlineController.Instance.worldStateText).Single ().text);
 	}
 
+	[Fact]
+	public void APlayerWhoIsNoAdminCannotWriteAsTheAdministrator ()
+	{
+		GameScene.Start ();
+
+		Online.Type (OnlineController.Instance.worldInputFieldChat, "Admin-VW5vQWRtaW5IZXJl-hello all");
+
+		Assert.Empty (Online.Lines (OnlineController.Instance.worldStateText));
+	}
+
+	[Fact]
+	public void ARemoteShowCardShowsTheCardFromItsSeatsHand ()
+	{
+		JoinAliceDeal ();
+		UnoCard played = Alice.GetCards ().First (c => c.cardCode == 5);
+
+		Deliver (Code.SHOWCARD, new[] { 5 });
+
+		Assert.Same (played, CardManager.Instance.GetLastShowedCard ());
+	}
+
+	[Fact]
+	public void ADestroyedCardManagerNoLongerTakesEvents ()
+	{
+		GameScene.Start ();
+		Object.Destroy (CardManager.Instance.gameObject);
+		GameScene.Run (0.1f);
+
+		PhotonTestServer.DeliverEvent (1, (byte)Code.NEWDECK, Deck108 ().ToArray ());
+
+		Assert.Empty (Object.FindObjectsOfType<UnoCard> ());
+		Assert.Empty (Engine.Errors);
+	}
+
 	[Theory]
 	[InlineData ("UnoWithFriends-T:9:30-N:Guest-A-B-R:3", "9:30UTC: Guest-A-B is looking for a room with 3 players.")]
 	[InlineData ("UnoWithFriends-T:9:30-N:Zed-X:1", null)]

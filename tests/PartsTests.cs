@@ -17,6 +17,9 @@ public class PartsTests
 	}
 
 	[Theory]
+	[InlineData (false, "Unconstrained", 150, 10)]
+	[InlineData (false, "MinSize", 150, 20)]
+	[InlineData (true, "MinSize", 150, 20)]
 	[InlineData (false, "PreferredSize", 90, 34)]
 	[InlineData (false, "PreferredMinSize", 120, 34)]
 	[InlineData (true, "PreferredSize", 90, 34)]
@@ -26,6 +29,7 @@ public class PartsTests
 	{
 		GameScene.Start ();
 		var parent = new GameObject ("Fitted", typeof (RectTransform));
+		parent.GetComponent<RectTransform> ().sizeDelta = new Vector2 (150, 10);
 		var child = new GameObject ("Child", typeof (RectTransform));
 		child.transform.SetParent (parent.transform, false);
 		child.GetComponent<RectTransform> ().sizeDelta = new Vector2 (80, 30);

@@ -176,6 +176,21 @@ public class RulesTests
 	}
 
 	[Fact]
+	public void DrawingTheDecksLastCardEndsTheDrawAndHidesTheDeckCover ()
+	{
+		Table.Start ();
+		Table.Arrange ("201", "5", "301,302", "301", "301", "301");
+		GameScene.Run (0.1f);
+
+		Game.NewCard ();
+		GameScene.Run (0.3f);
+
+		Assert.Equal (0, CardManager.Instance.GetCardCount ());
+		Assert.False (CardManager.Instance.isDistribute);
+		Assert.False (Game.unodeckCover.activeSelf);
+	}
+
+	[Fact]
 	public void NewCardDrawsOneOnlyOnceAndADrawnCardThatFitsStaysYoursToPlay ()
 	{
 		const int drawn = 8;   // red 8 on red 5

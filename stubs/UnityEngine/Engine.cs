@@ -28,6 +28,9 @@ namespace UnityEngine
 		/// <summary>Every address Application.OpenURL was given.</summary>
 		public static List<string> OpenedUrls { get; } = new List<string>();
 
+		/// <summary>Every method called on the device (AndroidJavaObject.Call), such as moveTaskToBack.</summary>
+		public static List<string> DeviceCalls { get; } = new List<string>();
+
 		/// <summary>Every Debug.LogError/LogException message, incl. exceptions thrown by scripts.</summary>
 		public static List<string> Errors { get; } = new List<string>();
 
@@ -48,7 +51,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Destroys every object (OnDisable/OnDestroy run), resets Time, Input, the platform (Android),
-		/// OpenedUrls and Errors, makes the folder and reloads PlayerPrefs from it.
+		/// OpenedUrls, DeviceCalls and Errors, makes the folder and reloads PlayerPrefs from it.
 		/// </summary>
 		public static void Reset(string persistentDataPath)
 		{
@@ -64,6 +67,7 @@ namespace UnityEngine
 			Input.Reset();
 			Platform = RuntimePlatform.Android;
 			OpenedUrls.Clear();
+			DeviceCalls.Clear();
 			Errors.Clear();
 
 			string dir = Path.GetFullPath(persistentDataPath);
