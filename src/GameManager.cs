@@ -1855,6 +1855,7 @@ public class GameManager : Photon.PunBehaviour
 		topplayerTurnFx.SetActive (false);
 		rightplayerTurnFx.SetActive (false);
 		needCardArrow.SetActive (false);
+		nNeedCard = 0;
 		wildColorBoard.SetActive (false);
 		isWildDraw4 = false;
 		HideUnoButton ();
@@ -1918,6 +1919,7 @@ public class GameManager : Photon.PunBehaviour
 		topplayerTurnFx.SetActive (false);
 		rightplayerTurnFx.SetActive (false);
 		needCardArrow.SetActive (false);
+		nNeedCard = 0;
 
 		localPlayer = null;
 		gameOver = false;
@@ -2483,6 +2485,12 @@ public class GameManager : Photon.PunBehaviour
 
 	public override void OnPhotonPlayerConnected (PhotonPlayer newPlayer)
 	{
+		//A room whose game has started or ended takes no new seat
+		if (gameOver || CardManager.Instance.bStart)
+		{
+			return;
+		}
+
 		for (int i = 0; i < PhotonNetwork.playerList.Length; i++)
 		{
 			bool flag = false;

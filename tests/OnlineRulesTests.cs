@@ -27,9 +27,9 @@ public class OnlineRulesTests
 	}
 
 	//Joins the room Alice made (two seats, she is master); she deals the hands above, is ready, and it is her turn
-	static void JoinAliceDeal ()
+	static void JoinAliceDeal (bool newLaunch = true)
 	{
-		JoinAlice ();
+		JoinAlice (newLaunch);
 		Deliver (Code.NEWDECK, Deck108 ().ToArray ());
 		for (int i = 0; i < 7; i++)
 		{
@@ -40,9 +40,12 @@ public class OnlineRulesTests
 		Online.Ready (PhotonNetwork.otherPlayers [0]);
 	}
 
-	static void JoinAlice ()
+	static void JoinAlice (bool newLaunch = true)
 	{
-		GameScene.Start ();
+		if (newLaunch)
+		{
+			GameScene.Start ();
+		}
 		PhotonTestServer.AddRoom ("table", 2, null, "Alice");
 		Online.Play (2);
 	}
@@ -152,6 +155,22 @@ public class OnlineRulesTests
 	}
 
 	[Fact]
+	public void AGameQuitWithTheDrawArrowShownLeavesNoDrawForTheNextOnlineGame ()
+	{
+		Table.Start ();
+		Table.Arrange (Table.Filler, "5", "201,302", "301", "301", "301");
+		GameScene.Run (0.1f);
+		Assert.True (Game.needCardArrow.activeSelf);
+		Game.Quit ();
+
+		JoinAliceDeal (false);
+		Game.NewCard ();
+		GameScene.Run (0.3f);
+
+		Assert.Equal (7, Alice.GetCards ().Count);
+	}
+
+	[Fact]
 	public void RemoteReshuffleRebuildsTheDeckInOrderWithEachCardOnce ()
 	{
 		JoinAliceDeal ();
@@ -231,6 +250,21 @@ public class OnlineRulesTests
 		Assert.False (leftSeat.activeSelf);
 		Assert.Single (Game.GetAllPlayers ());
 		Assert.False (Online.Shown (MessagePopup.Instance));
+	}
+
+	[Fact]
+	public void APlayerJoiningAfterALeaverMidGameTakesNoSeat ()
+	{
+		GameScene.Start ();
+		PhotonPlayer bob = Online.MasterGame (2) [0];
+		PhotonTestServer.RemoveRemotePlayer (bob);
+
+		PhotonTestServer.AddRemotePlayer ("Carl");
+		GameScene.Run (0.5f);
+
+		Assert.Empty (Engine.Errors);
+		Assert.Equal (2, Game.GetAllPlayers ().Count);
+		Assert.True (Online.Shown (MessagePopup.Instance));
 	}
 
 	[Fact]
