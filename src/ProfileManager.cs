@@ -39,20 +39,10 @@ public class ProfileManager : Popup<ProfileManager> {
 	}
 
 	/// <summary>
-	/// Loads the picture the way ResourcesManager does at start: the saved avatar URL, else
+	/// Loads the picture as ResourcesManager does at start: the saved avatar URL, else
 	/// player_avatar.png in the persistent data folder.
 	/// </summary>
 	public IEnumerator StartGetImage(){
-		string path = "file://" + System.IO.Path.Combine(Application.persistentDataPath, "player_avatar.png");
-		string url = PlayerPrefs.GetString(GameManager.PLAYERAVATARURL, path);
-		WWW www = new WWW(url);
-		yield return www;
-		Texture2D texture = www.texture;
-		if(string.IsNullOrEmpty(www.error) && texture){
-			ResourcesManager.Instance.playerDefaultAvatar = ResourcesManager.Instance.fbAvatar = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0,0));
-
-			Singleton<HomeManager>.Instance.UpdateAvatar();
-			RefreshAvatar();
-		}
+		return ResourcesManager.Instance.StartGetImage();
 	}
 }

@@ -86,7 +86,7 @@ public class ResourcesManager : MonoBehaviour {
 	}
 
 
-	IEnumerator StartGetImage(){
+	public IEnumerator StartGetImage(){
 		
 		// Default used when no avatar URL was saved: a local player_avatar.png in persistent data.
 		string path = "file://" + System.IO.Path.Combine(Application.persistentDataPath, "player_avatar.png");
