@@ -227,14 +227,12 @@ public class GameManager : Photon.PunBehaviour
 		CARDRANGE = (int)(CARDRANGE * (float)Screen.height / 1080f);
 		CARDRANGE2 = (int)(CARDRANGE2 * (float)Screen.width / 1920f);
 
-		int a = PlayerPrefs.GetInt ("AutoName", 0);
-		if(a == 1)
+		if(PlayerPrefs.GetInt ("AutoName", 0) == 1)
 		{
 			isFakeName = true;
 		}
 
-		a = PlayerPrefs.GetInt ("ADMIN", 0);
-		if (a == 1)
+		if (PlayerPrefs.GetInt ("ADMIN", 0) == 1)
 		{
 			isAdmin = true;
 		}
@@ -342,23 +340,23 @@ public class GameManager : Photon.PunBehaviour
 				{
 					if (gameMode == GAMEMODE.ONLINE)
 					{
-						ExitGames.Client.Photon.Hashtable hastables = PhotonNetwork.player.CustomProperties;
-						if (!hastables.ContainsKey ("gameReady"))
+						ExitGames.Client.Photon.Hashtable properties = PhotonNetwork.player.CustomProperties;
+						if (!properties.ContainsKey ("gameReady"))
 						{
-							hastables.Add ("gameReady", 1);
-							PhotonNetwork.player.SetCustomProperties (hastables);
+							properties.Add ("gameReady", 1);
+							PhotonNetwork.player.SetCustomProperties (properties);
 						}
 
-						int c = 0;
+						int readyPlayers = 0;
 						for (int i = 0; i < PhotonNetwork.playerList.Length; i++)
 						{
-							hastables = PhotonNetwork.playerList [i].CustomProperties;
-							if (hastables.ContainsKey ("gameReady"))
+							properties = PhotonNetwork.playerList [i].CustomProperties;
+							if (properties.ContainsKey ("gameReady"))
 							{
-								c++;
+								readyPlayers++;
 							}
 						}
-						if (c == PhotonNetwork.playerList.Length)
+						if (readyPlayers == PhotonNetwork.playerList.Length)
 						{
 							if (PhotonNetwork.player.IsMasterClient)
 								localPlayer.MyTurn (true);
@@ -647,7 +645,7 @@ public class GameManager : Photon.PunBehaviour
 	{
 		if (gameMode == GAMEMODE.ONLINE)
 		{
-			MakeTurn (players [currentPlayer], CardManager.Instance.GetLastShowedCard (), 0);
+			MakeTurn (players [currentPlayer], CardManager.Instance.GetLastShowedCard (), (int)UnoCard.CardColor.RED);
 		}
 
 		wildColorBoard.SetActive (false);
@@ -675,7 +673,7 @@ public class GameManager : Photon.PunBehaviour
 	{
 		if (gameMode == GAMEMODE.ONLINE)
 		{
-			MakeTurn (players [currentPlayer], CardManager.Instance.GetLastShowedCard (), 1);
+			MakeTurn (players [currentPlayer], CardManager.Instance.GetLastShowedCard (), (int)UnoCard.CardColor.YELLOW);
 		}
 
 		wildColorBoard.SetActive (false);
@@ -703,7 +701,7 @@ public class GameManager : Photon.PunBehaviour
 	{
 		if (gameMode == GAMEMODE.ONLINE)
 		{
-			MakeTurn (players [currentPlayer], CardManager.Instance.GetLastShowedCard (), 2);
+			MakeTurn (players [currentPlayer], CardManager.Instance.GetLastShowedCard (), (int)UnoCard.CardColor.GREEN);
 		}
 
 		wildColorBoard.SetActive (false);
@@ -731,7 +729,7 @@ public class GameManager : Photon.PunBehaviour
 	{
 		if (gameMode == GAMEMODE.ONLINE)
 		{
-			MakeTurn (players [currentPlayer], CardManager.Instance.GetLastShowedCard (), 3);
+			MakeTurn (players [currentPlayer], CardManager.Instance.GetLastShowedCard (), (int)UnoCard.CardColor.BLUE);
 		}
 
 		wildColorBoard.SetActive (false);
@@ -765,10 +763,7 @@ public class GameManager : Photon.PunBehaviour
 
 		if (gameMode == GAMEMODE.ONLINE)
 		{
-			byte EvCetUno = 24;
-			int[] evDataCetUno = new int[] { players[currentPlayer].userID };
-			bool reliableCetUno = true;
-			PhotonNetwork.RaiseEvent(EvCetUno, evDataCetUno, reliableCetUno, null);
+			PhotonNetwork.RaiseEvent((byte)OnlineController.PUNEventCode.UNO, new int[] { players[currentPlayer].userID }, true, null);
 		}
 	}
 
@@ -1043,11 +1038,7 @@ public class GameManager : Photon.PunBehaviour
 	//Online
 	public void MakeTurn (Player player, UnoCard card, int newColor = -1)
 	{
-		int[] _object = new int[] { player.userID, card.cardCode, newColor };
-
-		byte EvMoveCet = 17;
-		bool reliable = true;
-		PhotonNetwork.RaiseEvent(EvMoveCet, _object, reliable, null);
+		PhotonNetwork.RaiseEvent((byte)OnlineController.PUNEventCode.MOVE, new int[] { player.userID, card.cardCode, newColor }, true, null);
 	}
 
 	public IEnumerator ForceCloseChat ()
@@ -1448,7 +1439,7 @@ public class GameManager : Photon.PunBehaviour
 			wildGreenImage.sprite = ResourcesManager.Instance.GetCurrentCardDeck ().greenrightSideSprites.colorSprite;
 			wildBlueImage.sprite = ResourcesManager.Instance.GetCurrentCardDeck ().bluerightSideSprites.colorSprite;
 
-			GameObject g = Instantiate (ResourcesManager.Instance.playerPref) as GameObject;
+			GameObject g = Instantiate (ResourcesManager.Instance.playerPref);
 			Player player = g.GetComponent<Player> ();
 			player.name = "Player";
 
@@ -1475,7 +1466,7 @@ public class GameManager : Photon.PunBehaviour
 
             if (numberPlayer == 2)
             {
-                g = Instantiate(ResourcesManager.Instance.playerPref) as GameObject;
+                g = Instantiate(ResourcesManager.Instance.playerPref);
                 player = g.GetComponent<Player>();
 
                 player.playerAlign = Player.PlayerAlign.TOP;
@@ -1501,7 +1492,7 @@ public class GameManager : Photon.PunBehaviour
             }
             else if (numberPlayer == 3)
             {
-                g = Instantiate(ResourcesManager.Instance.playerPref) as GameObject;
+                g = Instantiate(ResourcesManager.Instance.playerPref);
                 player = g.GetComponent<Player>();
 
                 player.playerAlign = Player.PlayerAlign.LEFT;
@@ -1515,7 +1506,7 @@ public class GameManager : Photon.PunBehaviour
                 leftplayerAvatar.sprite = player.playerAvatar;
                 leftplayerName.text = player.playerName;
 
-                g = Instantiate(ResourcesManager.Instance.playerPref) as GameObject;
+                g = Instantiate(ResourcesManager.Instance.playerPref);
                 player = g.GetComponent<Player>();
 
                 player.playerAlign = Player.PlayerAlign.TOP;
@@ -1541,7 +1532,7 @@ public class GameManager : Photon.PunBehaviour
             }
             else
             {
-                g = Instantiate(ResourcesManager.Instance.playerPref) as GameObject;
+                g = Instantiate(ResourcesManager.Instance.playerPref);
                 player = g.GetComponent<Player>();
 
                 player.playerAlign = Player.PlayerAlign.LEFT;
@@ -1555,7 +1546,7 @@ public class GameManager : Photon.PunBehaviour
                 leftplayerAvatar.sprite = player.playerAvatar;
                 leftplayerName.text = player.playerName;
 
-                g = Instantiate(ResourcesManager.Instance.playerPref) as GameObject;
+                g = Instantiate(ResourcesManager.Instance.playerPref);
                 player = g.GetComponent<Player>();
 
                 player.playerAlign = Player.PlayerAlign.TOP;
@@ -1569,7 +1560,7 @@ public class GameManager : Photon.PunBehaviour
                 topplayerAvatar.sprite = player.playerAvatar;
                 topplayerName.text = player.playerName;
 
-                g = Instantiate(ResourcesManager.Instance.playerPref) as GameObject;
+                g = Instantiate(ResourcesManager.Instance.playerPref);
                 player = g.GetComponent<Player>();
 
                 player.playerAlign = Player.PlayerAlign.RIGHT;
@@ -1612,7 +1603,7 @@ public class GameManager : Photon.PunBehaviour
                 leftplayerAvatar.transform.parent.parent.gameObject.SetActive(false);
                 rightplayerAvatar.transform.parent.parent.gameObject.SetActive(false);
 
-                Player[] pls = new Player[numberPlayer];
+                Player[] seats = new Player[numberPlayer];
                 foreach (Player player in players)
                 {
                     if (player.userID != PhotonNetwork.player.ID)
@@ -1631,12 +1622,12 @@ public class GameManager : Photon.PunBehaviour
                                 topplayerStars.GetChild(i).gameObject.SetActive(false);
                         }
                     }
-                    pls[players.Count (p => p.userID < player.userID)] = player;
+                    seats[players.Count (p => p.userID < player.userID)] = player;
                 }
 
                 for (int i = 0; i < numberPlayer; i++)
                 {
-                    players[i] = pls[i];
+                    players[i] = seats[i];
                 }
             }
             else if (numberPlayer == 3)
@@ -1692,15 +1683,15 @@ public class GameManager : Photon.PunBehaviour
                         topplayerStars.GetChild(i).gameObject.SetActive(false);
                 }
 
-                Player[] pls1 = new Player[numberPlayer];
+                Player[] seats = new Player[numberPlayer];
                 foreach (Player player in players)
                 {
-                    pls1[players.Count (p => p.userID < player.userID)] = player;
+                    seats[players.Count (p => p.userID < player.userID)] = player;
                 }
 
                 for (int i = 0; i < numberPlayer; i++)
                 {
-                    players[i] = pls1[i];
+                    players[i] = seats[i];
                 }
             }
             else
@@ -1771,15 +1762,15 @@ public class GameManager : Photon.PunBehaviour
                         rightplayerStars.GetChild(i).gameObject.SetActive(false);
                 }
 
-                Player[] pls2 = new Player[numberPlayer];
+                Player[] seats = new Player[numberPlayer];
                 foreach (Player player in players)
                 {
-                    pls2[players.Count (p => p.userID < player.userID)] = player;
+                    seats[players.Count (p => p.userID < player.userID)] = player;
                 }
 
                 for (int i = 0; i < numberPlayer; i++)
                 {
-                    players[i] = pls2[i];
+                    players[i] = seats[i];
                 }
             }
 
@@ -1987,21 +1978,21 @@ public class GameManager : Photon.PunBehaviour
 		{
 			if (gameMode == GAMEMODE.ONLINE)
 			{
-				int num = PlayerPrefs.GetInt (GAMEWON, 0) + 1;
-				PlayerPrefs.SetInt (GAMEWON, num);
-				if (num >= 1000)
+				int gamesWon = PlayerPrefs.GetInt (GAMEWON, 0) + 1;
+				PlayerPrefs.SetInt (GAMEWON, gamesWon);
+				if (gamesWon >= 1000)
 				{
 					PlayerPrefs.SetInt (GAMEACHIE, 5);
 				}
-				else if (num >= 500)
+				else if (gamesWon >= 500)
 				{
 					PlayerPrefs.SetInt (GAMEACHIE, 4);
 				}
-				else if (num >= 100)
+				else if (gamesWon >= 100)
 				{
 					PlayerPrefs.SetInt (GAMEACHIE, 3);
 				}
-				else if (num >= 10)
+				else if (gamesWon >= 10)
 				{
 					PlayerPrefs.SetInt (GAMEACHIE, 2);
 				}
@@ -2162,24 +2153,24 @@ public class GameManager : Photon.PunBehaviour
 
 	public void AddCoin (int coinAdd, System.Action callback)
 	{
-		int num = PlayerPrefs.GetInt (COIN, 0);
-		num += coinAdd;
+		int coins = PlayerPrefs.GetInt (COIN, 0);
+		coins += coinAdd;
 
-		PlayerPrefs.SetInt (COIN, num);
+		PlayerPrefs.SetInt (COIN, coins);
 
-		if (num >= 10000)
+		if (coins >= 10000)
 		{
 			PlayerPrefs.SetInt (GAMESTAR, 5);
 		}
-		else if (num >= 5000)
+		else if (coins >= 5000)
 		{
 			PlayerPrefs.SetInt (GAMESTAR, 4);
 		}
-		else if (num >= 2000)
+		else if (coins >= 2000)
 		{
 			PlayerPrefs.SetInt (GAMESTAR, 3);
 		}
-		else if (num >= 1000)
+		else if (coins >= 1000)
 		{
 			PlayerPrefs.SetInt (GAMESTAR, 2);
 		}
@@ -2359,7 +2350,7 @@ public class GameManager : Photon.PunBehaviour
 	{
         OnlineController.Instance.currentMaxPlayer = numberPlayer = PhotonNetwork.room.MaxPlayers;
 
-		GameObject g = Instantiate (ResourcesManager.Instance.playerPref) as GameObject;
+		GameObject g = Instantiate (ResourcesManager.Instance.playerPref);
 		Player player = g.GetComponent<Player> ();
 		player.name = "Player";
 
@@ -2387,49 +2378,49 @@ public class GameManager : Photon.PunBehaviour
 				playerStars.GetChild(i).gameObject.SetActive(false);
 		}
 
-		ExitGames.Client.Photon.Hashtable hastables = PhotonNetwork.player.CustomProperties;
-		if (hastables.ContainsKey ("Achievement"))
+		ExitGames.Client.Photon.Hashtable properties = PhotonNetwork.player.CustomProperties;
+		if (properties.ContainsKey ("Achievement"))
 		{
-			hastables ["Achievement"] = PlayerPrefs.GetInt (GAMEACHIE, 1).ToString ();
+			properties ["Achievement"] = PlayerPrefs.GetInt (GAMEACHIE, 1).ToString ();
 		}
 		else
 		{
-			hastables.Add ("Achievement", PlayerPrefs.GetInt (GAMEACHIE, 1).ToString ());
+			properties.Add ("Achievement", PlayerPrefs.GetInt (GAMEACHIE, 1).ToString ());
 		}
 
-		if (hastables.ContainsKey ("Stars"))
+		if (properties.ContainsKey ("Stars"))
 		{
-			hastables ["Stars"] = PlayerPrefs.GetInt (GAMESTAR, 1).ToString ();
+			properties ["Stars"] = PlayerPrefs.GetInt (GAMESTAR, 1).ToString ();
 		}
 		else
 		{
-			hastables.Add ("Stars", PlayerPrefs.GetInt (GAMESTAR, 1).ToString ());
+			properties.Add ("Stars", PlayerPrefs.GetInt (GAMESTAR, 1).ToString ());
 		}
 
 		if (ResourcesManager.Instance.currentAvatar >= 0)
 		{
-			if (!hastables.ContainsKey ("AvatarIndex"))
+			if (!properties.ContainsKey ("AvatarIndex"))
 			{
-				hastables.Add ("AvatarIndex", ResourcesManager.Instance.currentAvatar.ToString ());
+				properties.Add ("AvatarIndex", ResourcesManager.Instance.currentAvatar.ToString ());
 			}
 			else
 			{
-				hastables ["AvatarIndex"] = ResourcesManager.Instance.currentAvatar.ToString ();
+				properties ["AvatarIndex"] = ResourcesManager.Instance.currentAvatar.ToString ();
 			}
 		}
 		else
 		{
-			if (!hastables.ContainsKey ("AvatarUrl"))
+			if (!properties.ContainsKey ("AvatarUrl"))
 			{
-				hastables.Add ("AvatarUrl", "https://graph.facebook.com/" + PlayerPrefs.GetString (PLAYERFBID, string.Empty) + "/picture");
+				properties.Add ("AvatarUrl", "https://graph.facebook.com/" + PlayerPrefs.GetString (PLAYERFBID, string.Empty) + "/picture");
 			}
 			else
 			{
-				hastables ["AvatarUrl"] = "https://graph.facebook.com/" + PlayerPrefs.GetString (PLAYERFBID, string.Empty) + "/picture";
+				properties ["AvatarUrl"] = "https://graph.facebook.com/" + PlayerPrefs.GetString (PLAYERFBID, string.Empty) + "/picture";
 			}
 		}
 
-		PhotonNetwork.player.SetCustomProperties (hastables);
+		PhotonNetwork.player.SetCustomProperties (properties);
 
 		if (PhotonNetwork.room.PlayerCount > 1)
 		{
@@ -2437,30 +2428,30 @@ public class GameManager : Photon.PunBehaviour
 			{
 				if (PhotonNetwork.playerList [i].ID != PhotonNetwork.player.ID)
 				{
-					g = Instantiate (ResourcesManager.Instance.playerPref) as GameObject;
+					g = Instantiate (ResourcesManager.Instance.playerPref);
 					player = g.GetComponent<Player> ();
 
 					player.playerName = PhotonNetwork.playerList [i].NickName;
 					player.playerAvatar = ResourcesManager.Instance.defaultAvatars[(int)player.playerAlign].icon;
-					hastables = PhotonNetwork.playerList [i].CustomProperties;
-					if (hastables.ContainsKey ("AvatarUrl"))
+					properties = PhotonNetwork.playerList [i].CustomProperties;
+					if (properties.ContainsKey ("AvatarUrl"))
 					{
-						string avatar = hastables ["AvatarUrl"].ToString ();
+						string avatar = properties ["AvatarUrl"].ToString ();
 						StartCoroutine (StartGetOtherAvatar(player, avatar));
 					}
 
 					int parsed;
-					if (hastables.ContainsKey ("AvatarIndex") && TryParseInRange (hastables ["AvatarIndex"], 0, ResourcesManager.Instance.defaultAvatars.Count (), out parsed))
+					if (properties.ContainsKey ("AvatarIndex") && TryParseInRange (properties ["AvatarIndex"], 0, ResourcesManager.Instance.defaultAvatars.Count (), out parsed))
 					{
 						player.playerAvatar = ResourcesManager.Instance.defaultAvatars [parsed].icon;
 					}
 
-					if (hastables.ContainsKey ("Achievement") && TryParseInRange (hastables ["Achievement"], 1, ResourcesManager.Instance.achievements.Count () + 1, out parsed))
+					if (properties.ContainsKey ("Achievement") && TryParseInRange (properties ["Achievement"], 1, ResourcesManager.Instance.achievements.Count () + 1, out parsed))
 					{
 						player.playerAchie = parsed;
 					}
 
-					if (hastables.ContainsKey ("Stars") && int.TryParse (hastables ["Stars"].ToString (), out parsed))
+					if (properties.ContainsKey ("Stars") && int.TryParse (properties ["Stars"].ToString (), out parsed))
 					{
 						player.playerStars = parsed;
 					}
@@ -2493,44 +2484,44 @@ public class GameManager : Photon.PunBehaviour
 
 		for (int i = 0; i < PhotonNetwork.playerList.Length; i++)
 		{
-			bool flag = false;
+			bool seated = false;
 			foreach (Player player in players)
 			{
 				if (PhotonNetwork.playerList [i].ID == player.userID)
 				{
-					flag = true;
+					seated = true;
 					break;
 				}
 			}
 
-			if (!flag)
+			if (!seated)
 			{
-				GameObject g = Instantiate (ResourcesManager.Instance.playerPref) as GameObject;
+				GameObject g = Instantiate (ResourcesManager.Instance.playerPref);
 				Player player = g.GetComponent<Player> ();
 
 				player.playerName = PhotonNetwork.playerList [i].NickName;
 				player.playerAvatar = ResourcesManager.Instance.defaultAvatars[(int)player.playerAlign].icon;
 				player.userID = PhotonNetwork.playerList [i].ID;
 
-				ExitGames.Client.Photon.Hashtable hastables = PhotonNetwork.playerList [i].CustomProperties;
-				if (hastables.ContainsKey ("AvatarUrl"))
+				ExitGames.Client.Photon.Hashtable properties = PhotonNetwork.playerList [i].CustomProperties;
+				if (properties.ContainsKey ("AvatarUrl"))
 				{
-					string avatar = hastables ["AvatarUrl"].ToString ();
+					string avatar = properties ["AvatarUrl"].ToString ();
 					StartCoroutine (StartGetOtherAvatar (player, avatar));
 				}
 
 				int parsed;
-				if (hastables.ContainsKey ("AvatarIndex") && TryParseInRange (hastables ["AvatarIndex"], 0, ResourcesManager.Instance.defaultAvatars.Count (), out parsed))
+				if (properties.ContainsKey ("AvatarIndex") && TryParseInRange (properties ["AvatarIndex"], 0, ResourcesManager.Instance.defaultAvatars.Count (), out parsed))
 				{
 					player.playerAvatar = ResourcesManager.Instance.defaultAvatars [parsed].icon;
 				}
 
-				if (hastables.ContainsKey ("Achievement") && TryParseInRange (hastables ["Achievement"], 1, ResourcesManager.Instance.achievements.Count () + 1, out parsed))
+				if (properties.ContainsKey ("Achievement") && TryParseInRange (properties ["Achievement"], 1, ResourcesManager.Instance.achievements.Count () + 1, out parsed))
 				{
 					player.playerAchie = parsed;
 				}
 
-				if (hastables.ContainsKey ("Stars") && int.TryParse (hastables ["Stars"].ToString (), out parsed))
+				if (properties.ContainsKey ("Stars") && int.TryParse (properties ["Stars"].ToString (), out parsed))
 				{
 					player.playerStars = parsed;
 				}
