@@ -435,7 +435,7 @@ public class CardManager : MonoBehaviour
         {
             for (var i = 0; i < cardDeck.Count; i++)
             {
-                arrayCards[i] = (int)cardDeck[i].cardColor * 100 + (int) cardDeck[i].cardType;
+                arrayCards[i] = cardDeck[i].cardCode;
             }
 
             PhotonNetwork.RaiseEvent((byte)OnlineController.PUNEventCode.SHUFFLECARD, arrayCards, true, null);
@@ -1700,7 +1700,7 @@ public class CardManager : MonoBehaviour
 
             for (var i = 0; i < cardDeck.Count; i++)
             {
-                arrayCards[i] = (int)cardDeck[i].cardColor * 100 + (int)cardDeck[i].cardType;
+                arrayCards[i] = cardDeck[i].cardCode;
             }
 
             PhotonNetwork.RaiseEvent((byte)OnlineController.PUNEventCode.NEWDECK, arrayCards, true, null);
@@ -1741,7 +1741,7 @@ public class CardManager : MonoBehaviour
             int color = card / 100;
             int cardType = card % 100;
 
-            if (color < 0 || color > 3 || cardType < 0 || cardType > 14)
+            if (color < 0 || color > (int)UnoCard.CardColor.BLUE || cardType < 0 || cardType > (int)UnoCard.CardType.WILDDRAW4)
             {
                 continue;
             }

@@ -101,7 +101,7 @@ public class HomeManager : Singleton<HomeManager>
     void Update()
     {
         // Rounds to the nearest whole coin, for example 12.6 shows as 13.
-        coinText.text = ((int)((currentCoin) + 0.5f)).ToString();
+        coinText.text = ((int)(currentCoin + 0.5f)).ToString();
 
         if (canvas.isActiveAndEnabled 
             && Input.GetKeyUp(KeyCode.Escape) 

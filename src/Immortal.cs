@@ -82,9 +82,8 @@ public class Immortal : MonoBehaviour
         // scenes.
         DontDestroyOnLoad(this.gameObject);
 
-        string gameId = null;
         // The Android game ID is always used here.
-        gameId = androidGameId;
+        string gameId = androidGameId;
         if (Advertisement.isSupported)
         {
             if (!Advertisement.isInitialized)

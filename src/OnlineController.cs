@@ -243,8 +243,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
     bool createRoom = false;
     public void UnoCreateRoom(){
         if(PhotonNetwork.connectedAndReady){
-            int code = 1111;
-            code = UnityEngine.Random.Range(1111, 1000000);
+            int code = UnityEngine.Random.Range(1111, 1000000);
 
             PhotonNetwork.CreateRoom(code.ToString("000000"), new RoomOptions() { MaxPlayers = (byte)currentMaxPlayer, IsVisible = false, PlayerTtl = 3 }, null);
             createRoom = false;
@@ -324,10 +323,10 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
 
         if (joinRandom){
             if (GameManager.isFakeName) {
-                Hashtable props2 = new Hashtable();
-                props2.Add("fake", 1);
+                Hashtable expectedProps = new Hashtable();
+                expectedProps.Add("fake", 1);
 
-                PhotonNetwork.JoinRandomRoom(props2, (byte)currentMaxPlayer);
+                PhotonNetwork.JoinRandomRoom(expectedProps, (byte)currentMaxPlayer);
             }
             else {
                 PhotonNetwork.JoinRandomRoom(null, (byte)currentMaxPlayer);
@@ -340,8 +339,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
             joinRoom = false;
         }
         else if(createRoom){
-            int code = 1111;
-            code = UnityEngine.Random.Range(1111, 1000000);
+            int code = UnityEngine.Random.Range(1111, 1000000);
             PhotonNetwork.CreateRoom(code.ToString("000000"), new RoomOptions() { MaxPlayers = (byte)currentMaxPlayer, IsVisible = false, PlayerTtl = 3 }, null);
             createRoom = false;
         }
@@ -369,8 +367,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
 
     public override void OnPhotonCreateRoomFailed(object[] codeAndMsg){
         if(GameManager.isFriendRoom){
-            int code = 1111;
-            code = UnityEngine.Random.Range(1111, 1000000);
+            int code = UnityEngine.Random.Range(1111, 1000000);
             PhotonNetwork.CreateRoom(code.ToString("000000"), new RoomOptions() { MaxPlayers = (byte)currentMaxPlayer, IsVisible = false, PlayerTtl = 3 }, null);
         }
         else{
@@ -617,7 +614,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
             int skipped = 0;
             for (int i = 0; i < messages.Length; i++)
             {
-                GameObject go = Instantiate(textPref) as GameObject;
+                GameObject go = Instantiate(textPref);
                 go.transform.SetParent(worldStateText.transform, false);
                 Text text = go.GetComponent<Text>();
 
@@ -681,7 +678,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
         }else{
             for (int i = 0; i < messages.Length; i++)
             {
-                GameObject go = Instantiate(textPref) as GameObject;
+                GameObject go = Instantiate(textPref);
                 go.transform.SetParent(StateText.transform, false);
                 Text text = go.GetComponent<Text>();
 
@@ -764,7 +761,7 @@ public class OnlineController : Photon.PunBehaviour, IChatClientListener{
     }
 
     public bool IsChatPanelShowing(){
-        return worldChatPanel.GetComponent<RectTransform>().anchoredPosition.x < 550f ? true : false;
+        return worldChatPanel.GetComponent<RectTransform>().anchoredPosition.x < 550f;
     }
 
     public void OpenChat(){
