@@ -21,7 +21,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void Job02_SoundAndMusicSwitchAreSavedAndRestoredByServerReadyAndHomeShow ()
+	public void SoundAndMusicSwitchAreSavedAndRestoredByServerReadyAndHomeShow ()
 	{
 		GameScene.Start ();
 		HomeManager home = HomeManager.Instance;
@@ -54,7 +54,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void Job03_HelpOpensAndHideOrBackClosesItRunningOnlyItsOwnCallback ()
+	public void HelpOpensAndHideOrBackClosesItRunningOnlyItsOwnCallback ()
 	{
 		GameScene.Start ();
 		HelpPopup help = HelpPopup.Instance;
@@ -93,7 +93,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void Job04_ProfileShowsAvatarAndNameInsteadOfHomeAndHideGoesBack ()
+	public void ProfileShowsAvatarAndNameInsteadOfHomeAndHideGoesBack ()
 	{
 		GameScene.Start (GameScene.Prefs ((GameManager.PLAYERNAME, "Ann"), (GameManager.AVATAR, 2)));
 		ProfileManager profile = ProfileManager.Instance;
@@ -112,7 +112,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void Job04_AvatarBelowZeroLoadsPlayerAvatarPngAndDebugFBAvatarReloadsIt ()
+	public void AvatarBelowZeroLoadsPlayerAvatarPngAndDebugFBAvatarReloadsIt ()
 	{
 		GameScene.Start (dir =>
 		{
@@ -136,7 +136,7 @@ public class HomeTests
 	[Theory]
 	[InlineData (0, new[] { 2, 4 })]
 	[InlineData (1, new int[0])]
-	public void Job05_RateIsOfferedAfterEveryRateByThGameWhileNotRated (int rated, int[] offered)
+	public void RateIsOfferedAfterEveryRateByThGameWhileNotRated (int rated, int[] offered)
 	{
 		GameScene.Start (GameScene.Prefs (("Rated", rated)));
 		ResourcesManager.Instance.rateBy = 2;
@@ -170,7 +170,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void Job06_AlertShowsTextThenFadesAway ()
+	public void AlertShowsTextThenFadesAway ()
 	{
 		GameScene.Start ();
 		AlertManager alert = AlertManager.Instance;

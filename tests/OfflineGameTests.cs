@@ -9,7 +9,7 @@ public class OfflineGameTests
 	static bool HomeShown () => HomeManager.Instance.GetComponent<Canvas> ().enabled;
 
 	[Fact]
-	public void Job07_PlayComputerDealsFourSeatsSevenCardsAndANumberCard ()
+	public void PlayComputerDealsFourSeatsSevenCardsAndANumberCard ()
 	{
 		GameScene.Start ();
 
@@ -32,7 +32,7 @@ public class OfflineGameTests
 	}
 
 	[Fact]
-	public void Job08_TappingAFittingCardPlaysItAndPassesTheTurnAnUnfittingOneStays ()
+	public void TappingAFittingCardPlaysItAndPassesTheTurnAnUnfittingOneStays ()
 	{
 		Table.Start ();
 		Table.Arrange (Table.Filler, "5", "301,7,202", "201", "201", "201");
@@ -49,7 +49,7 @@ public class OfflineGameTests
 	}
 
 	[Fact]
-	public void Job09_WithNoFittingCardTheArrowShowsAndAnUnplayableDrawPassesTheTurn ()
+	public void WithNoFittingCardTheArrowShowsAndAnUnplayableDrawPassesTheTurn ()
 	{
 		Table.Start ();
 		Table.Arrange ("307," + Table.Filler, "5", "201,302", "201", "201", "201");
@@ -66,7 +66,7 @@ public class OfflineGameTests
 	}
 
 	[Fact]
-	public void Job10_ComputerSaysUnoItselfAndYourUnoButtonShowsAtOneCardOnYourTurn ()
+	public void ComputerSaysUnoItselfAndYourUnoButtonShowsAtOneCardOnYourTurn ()
 	{
 		Table.Start ();
 		Table.Arrange (Table.Filler, "5", "8,7", "9,301", "201,202,203", "201,202,203");
@@ -87,7 +87,7 @@ public class OfflineGameTests
 	}
 
 	[Fact]
-	public void Job11_WhenTheTenSecondsRunOutMovePlaysForYou ()
+	public void WhenTheTenSecondsRunOutMovePlaysForYou ()
 	{
 		Table.Start ();
 		Table.Arrange (Table.Filler, "5", "201,7", "201", "201", "201");
@@ -102,7 +102,7 @@ public class OfflineGameTests
 	}
 
 	[Fact]
-	public void Job12_AGameLeftAlonePlaysToItsEnd ()
+	public void AGameLeftAlonePlaysToItsEnd ()
 	{
 		Table.Start ();
 		List<Player> seats = Game.GetAllPlayers ().ToList ();
@@ -115,7 +115,7 @@ public class OfflineGameTests
 	}
 
 	[Fact]
-	public void Job13_ShuffleCardPutsTheTableCardsButTheLastTwoBackIntoTheDeck ()
+	public void ShuffleCardPutsTheTableCardsButTheLastTwoBackIntoTheDeck ()
 	{
 		Table.Start ();
 		List<UnoCard> table = Table.Arrange (Table.Filler, "1,2,3,5", "201", "201", "201", "201");
@@ -130,7 +130,7 @@ public class OfflineGameTests
 	}
 
 	[Fact]
-	public void Job14_AnEmptyHandEndsTheGameRankingShowsAfterTwoSecondsAndContinueGoesHome ()
+	public void AnEmptyHandEndsTheGameRankingShowsAfterTwoSecondsAndContinueGoesHome ()
 	{
 		Table.Start ();
 		Table.Arrange (Table.Filler, "5", "7", "201,202,203", "201", "201,202");
@@ -154,7 +154,7 @@ public class OfflineGameTests
 	}
 
 	[Fact]
-	public void Job15_BetPopupTakesTheStakeStartsTheGameAndAWinPaysDouble ()
+	public void BetPopupTakesTheStakeStartsTheGameAndAWinPaysDouble ()
 	{
 		GameScene.Start (GameScene.Prefs ((GameManager.COIN, 100)));
 		BetPopup bet = BetPopup.Instance;
@@ -186,7 +186,7 @@ public class OfflineGameTests
 	}
 
 	[Fact]
-	public void Job16_GoHomeOrBackAsksToQuitResumeClosesQuitGoesHome ()
+	public void GoHomeOrBackAsksToQuitResumeClosesQuitGoesHome ()
 	{
 		Table.Start (2);
 		QuitGamePopup popup = QuitGamePopup.Instance;
@@ -223,7 +223,7 @@ public class OfflineGameTests
 	}
 
 	[Fact]
-	public void Job17_DebugButtonsDrawOpenCardsEndTheGameShowCoinsAndRate ()
+	public void DebugButtonsDrawOpenCardsEndTheGameShowCoinsAndRate ()
 	{
 		Table.Start ();
 		GameOverManager over = GameOverManager.Instance;
@@ -250,7 +250,7 @@ public class OfflineGameTests
 	}
 
 	[Fact]
-	public void Job18_PauseStopsGameTimeAndResumeRestartsIt ()
+	public void PauseStopsGameTimeAndResumeRestartsIt ()
 	{
 		Table.Start ();
 

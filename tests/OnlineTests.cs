@@ -10,7 +10,7 @@ using Xunit;
 public class OnlineTests
 {
 	[Fact]
-	public void Job19_RandomRoomFillsSeatsThenMasterDeals ()
+	public void RandomRoomFillsSeatsThenMasterDeals ()
 	{
 		GameScene.Start ();
 		Online.Play (3);
@@ -38,7 +38,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void Job20_WaitingTooLongOffersRefreshThenRepick ()
+	public void WaitingTooLongOffersRefreshThenRepick ()
 	{
 		GameScene.Start ();
 		WaitingPopup.Instance.waitTime = 1f;
@@ -61,7 +61,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void Job21_PrivateRoomShowsItsCodeAndSharesItToWorldChat ()
+	public void PrivateRoomShowsItsCodeAndSharesItToWorldChat ()
 	{
 		GameScene.Start ();
 		ChatPeer peer = new ChatPeer ("Friend");
@@ -86,7 +86,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void Job22_RoomChatShowsOwnRightAlignedOthersNamedAndUnreadWhileClosed ()
+	public void RoomChatShowsOwnRightAlignedOthersNamedAndUnreadWhileClosed ()
 	{
 		GameScene.Start ();
 		Online.Play (2);
@@ -110,7 +110,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void Job23_WorldChatShowsAnnouncementsAndSkipsOwn ()
+	public void WorldChatShowsAnnouncementsAndSkipsOwn ()
 	{
 		GameScene.Start ();
 		OnlineController.Instance.OpenChat ();
@@ -128,7 +128,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void Job24_SomeoneLeavingMidGamePaysConsolationOnOk ()
+	public void SomeoneLeavingMidGamePaysConsolationOnOk ()
 	{
 		GameScene.Start (GameScene.Prefs ((GameManager.COIN, 10)));
 		Online.Play (2);
@@ -149,7 +149,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void Job25_OnlineWinPaysCoinsCountsTheWinAndSetsStars ()
+	public void OnlineWinPaysCoinsCountsTheWinAndSetsStars ()
 	{
 		GameScene.Start (GameScene.Prefs ((GameManager.COIN, 995), (GameManager.GAMEWON, 9)));
 		Online.MasterGame (2);
@@ -164,7 +164,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void Job26_AutoNameGivesRandomNameAndJoinsOnlyFakeRooms ()
+	public void AutoNameGivesRandomNameAndJoinsOnlyFakeRooms ()
 	{
 		GameScene.Start (GameScene.Prefs (("AutoName", 1)));
 		PhotonTestServer.AddRoom ("plain", 2, null, "Carl");

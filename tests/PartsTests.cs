@@ -25,7 +25,7 @@ public class PartsTests
 	[InlineData (true, "PreferredSize", 90, 34)]
 	[InlineData (true, "PreferredMinSize", 120, 34)]
 	[InlineData (true, "PreferredClampSize", 120, 30)]
-	public void Job30_FittersSizeTheirObjectFromTheChildWithOffsetMinAndClamp (bool scroll, string fit, float width, float height)
+	public void FittersSizeTheirObjectFromTheChildWithOffsetMinAndClamp (bool scroll, string fit, float width, float height)
 	{
 		GameScene.Start ();
 		var parent = new GameObject ("Fitted", typeof (RectTransform));
@@ -55,7 +55,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job30_ScrollToBottomScrollsToTheBottomEdge ()
+	public void ScrollToBottomScrollsToTheBottomEdge ()
 	{
 		GameScene.Start ();
 		ScrollRect scroll = new GameObject ("Scroll", typeof (RectTransform)).AddComponent<ScrollRect> ();
@@ -67,7 +67,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job31_AnimationEnableRestartsItsSpineClipOnEachEnable ()
+	public void AnimationEnableRestartsItsSpineClipOnEachEnable ()
 	{
 		GameScene.Start ();
 		GameObject fx = ShopPopup.Instance.completeFx;
@@ -85,7 +85,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job32_GetCollectionAppendsThe27CardTypesWithTheirSprites ()
+	public void GetCollectionAppendsThe27CardTypesWithTheirSprites ()
 	{
 		GameScene.Start ();
 		CardCollection red = ResourcesManager.Instance.GetCurrentCardDeck ().redrightSideSprites;

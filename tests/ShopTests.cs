@@ -17,7 +17,7 @@ public class ShopTests
 	static bool Shown (Behaviour screen) => screen.GetComponent<Canvas> ().enabled;
 
 	[Fact]
-	public void Job27_ShopListsItemsAndAnApprovedCoinPackAddsItsValue ()
+	public void ShopListsItemsAndAnApprovedCoinPackAddsItsValue ()
 	{
 		GameScene.Start (GameScene.Prefs ((GameManager.COIN, 10)));
 		ShopPopup shop = ShopPopup.Instance;
@@ -56,7 +56,7 @@ public class ShopTests
 	[Theory]
 	[InlineData ("unpaid")]
 	[InlineData ("unknown")]
-	public void Job27_PurchaseFailsUnpaidOrForAnIdTheStoreDoesNotSell (string what)
+	public void PurchaseFailsUnpaidOrForAnIdTheStoreDoesNotSell (string what)
 	{
 		GameScene.Start (GameScene.Prefs ((GameManager.COIN, 10)));
 		if (what != "unpaid")
@@ -71,7 +71,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job27_AReceiptTheStoreDidNotIssueIsRejectedAndPaysNothing ()
+	public void AReceiptTheStoreDidNotIssueIsRejectedAndPaysNothing ()
 	{
 		GameScene.Start (GameScene.Prefs ((GameManager.COIN, 10)));
 		const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
@@ -86,7 +86,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job27_AnApprovedAdsItemRemovesAdsAndHidesTheBanner ()
+	public void AnApprovedAdsItemRemovesAdsAndHidesTheBanner ()
 	{
 		GameScene.Start ();
 		string id = ResourcesManager.Instance.shopItems.First (i => i.id.Contains ("ads")).id;
@@ -102,7 +102,7 @@ public class ShopTests
 	[Theory]
 	[InlineData (RuntimePlatform.Android, 0)]
 	[InlineData (RuntimePlatform.OSXPlayer, 1)]
-	public void Job27_RestorePurchasesAsksTheStoreOnApplePlatformsOnly (RuntimePlatform platform, int asked)
+	public void RestorePurchasesAsksTheStoreOnApplePlatformsOnly (RuntimePlatform platform, int asked)
 	{
 		GameScene.Start ();
 		var store = new Store ();
@@ -114,7 +114,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job28_FreeCoinPlaysARewardedAdAndPaysFiveWithTheCoinEffect ()
+	public void FreeCoinPlaysARewardedAdAndPaysFiveWithTheCoinEffect ()
 	{
 		GameScene.Start (GameScene.Prefs ((GameManager.COIN, 3)));
 		HomeManager home = HomeManager.Instance;
@@ -133,7 +133,7 @@ public class ShopTests
 	[Theory]
 	[InlineData (0)]
 	[InlineData (1)]
-	public void Job29_BannerAndOfflineInterstitialFollowAdsRemovedAndTheAdTimer (int removed)
+	public void BannerAndOfflineInterstitialFollowAdsRemovedAndTheAdTimer (int removed)
 	{
 		GameScene.Start (GameScene.Prefs ((GameManager.ADSREMOVED, removed)));
 		HomeManager home = HomeManager.Instance;
@@ -156,7 +156,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job29_ImmortalHidesTheBannerShowsAdsAndTheRewardBasedVideoPaysFive ()
+	public void ImmortalHidesTheBannerShowsAdsAndTheRewardBasedVideoPaysFive ()
 	{
 		GameScene.Start (GameScene.Prefs ((GameManager.COIN, 3)));
 		Immortal ads = Immortal.Instance;

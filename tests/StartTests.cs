@@ -10,7 +10,7 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void Job01_StartShowsHomeWithGuestNameSavedCoinsAndSettingsAndStartsAdsFacebookAndStore ()
+	public void StartShowsHomeWithGuestNameSavedCoinsAndSettingsAndStartsAdsFacebookAndStore ()
 	{
 		GameScene.Start (GameScene.Prefs ((GameManager.COIN, 42), ("MusicOn", 0), ("SoundOn", 1), (GameManager.AVATAR, 1)));
 		HomeManager home = HomeManager.Instance;
