@@ -21,7 +21,7 @@ public class ShopPopup : Popup<ShopPopup> {
 
 		ShopItem[] items = ResourcesManager.Instance.shopItems;
 		for(int i = 0; i < items.Length; i++){
-			GameObject go = Instantiate(itemTemplate) as GameObject;
+			GameObject go = Instantiate(itemTemplate);
 			go.transform.SetParent(itemRoot, false);
 			go.transform.Find("Icon").GetComponent<Image>().sprite = items[i].icon;
 			go.transform.Find("Value").GetComponent<Text>().text = items[i].value.ToString();
